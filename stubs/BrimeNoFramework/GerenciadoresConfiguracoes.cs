@@ -70,8 +70,20 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
     public class GerenciadorConfigGeraisREP : TarefaAbstrata                                  // S
     {
-        public static GerenciadorConfigGeraisREP getInstance(RepBase repBase, Relogio relogio, FormatoCartao formato, ArquivoCFGEntity cfg) { throw new NotImplementedException(); }
-        public static GerenciadorConfigGeraisREP getInstance(RepBase repBase, Relogio relogio, FormatoCartao formato, ArquivoCFGEntity cfg, bool flag) { throw new NotImplementedException(); }
+        private Relogio _relogio;
+        private FormatoCartao _formato;
+        private ArquivoCFGEntity _cfg;
+
+        public static GerenciadorConfigGeraisREP getInstance(RepBase repBase, Relogio relogio, FormatoCartao formato, ArquivoCFGEntity cfg)
+        {
+            GerenciadorConfigGeraisREP gerenciador = new GerenciadorConfigGeraisREP();
+            gerenciador._repBase = repBase;
+            gerenciador._relogio = relogio;
+            gerenciador._formato = formato;
+            gerenciador._cfg = cfg;
+            return gerenciador;
+        }
+        public static GerenciadorConfigGeraisREP getInstance(RepBase repBase, Relogio relogio, FormatoCartao formato, ArquivoCFGEntity cfg, bool flag) { return getInstance(repBase, relogio, formato, cfg); }
     }
 
     public class GerenciadorConfigREPClient : TarefaAbstrata                                  // S
