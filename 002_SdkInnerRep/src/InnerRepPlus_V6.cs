@@ -2927,7 +2927,8 @@ namespace Sdk_Inner_Rep
         /// <summary>
         /// On Sucesso the processed results are copied back, possibly replacing _listaBio through
         /// the ref argument; they carry the IdResultado that LerResultadoBiometria returns.
-        /// FalhaComandoRep, Erro and Falha empty the list, so LerQtdeListaBio returns 0 after them.
+        /// FalhaComandoRep, TemplateIncompativel, Erro and Falha empty the list, so LerQtdeListaBio
+        /// returns 0 after them; TemplateIncompativel returns TEMPLATE_INCOMPATIVEL, Erro and Falha ERRO.
         /// Every handled state resets _tipoProcessoTemplates to NENHUM.
         /// </summary>
         private void gerenciadorTemplate_OnNotificarParaUsuario(object sender, NotificarParaUsuarioEventArgs e)
@@ -2946,6 +2947,12 @@ namespace Sdk_Inner_Rep
                     _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     _tipoProcessoTemplates = ProcessoTemplates.NENHUM;
                 }
+                else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TemplateIncompativel)
+                {
+                    _listaBio.Clear();
+                    _resultadoComunicacao = ResultadoComunicacao.TEMPLATE_INCOMPATIVEL;
+                    _tipoProcessoTemplates = ProcessoTemplates.NENHUM;
+                }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Erro)
                 {
                     _listaBio.Clear();
@@ -2955,7 +2962,7 @@ namespace Sdk_Inner_Rep
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Falha)
                 {
                     _listaBio.Clear();
-                    _resultadoComunicacao = ((int)RespostaBio.BIO_ERRO_COMUNICACAO);
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.NENHUM;
                 }
             }

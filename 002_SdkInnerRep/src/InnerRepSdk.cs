@@ -3038,11 +3038,14 @@ namespace Sdk_Inner_Rep
             
             }
 
-            // The template manager and its handler are created only in the branch that also
-            // creates _repBase.
+            // _repBase may already exist from a collection, clock or printer call; the template
+            // manager and its handler are created on the first biometric call.
             if (_repBase == null)
             {
                 _repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _tempoEsperaConexao);
+            }
+            if (_gerenciadorTemplate == null)
+            {
                 _gerenciadorTemplate = new GerenciadorTemplatesBio(_repBase, _modeloBio);
                 _gerenciadorTemplate.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(this.gerenciadorTemplate_OnNotificarParaUsuario);
             }

@@ -12,14 +12,19 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
     public enum ProcessoTemplates                            // S P 5 6; passed to TarefasBioAbstract/GerenciadorTemplatesBio
     {
+        // Spellings that mean the same share one value: each means what its caller's GerenciamentoBio uses it for
+        // (none, send, delete, read templates, list users).
         // P
         SEM_TRATAMENTO, TEMPLATES_GRAVA_TEMPLATE, TEMPLATES_DELETAR_TEMPLATE, TEMPLATES_LE_TEMPLATES_EMPREGADOS, TEMPLATE_SOMENTE_LE_LISTA_USUARIOS,
         // 5
-        SemProcesso, EnviaBio, DeletarBio, LeBio, LeListaCpfCompleta,
+        SemProcesso = SEM_TRATAMENTO, EnviaBio = TEMPLATES_GRAVA_TEMPLATE, DeletarBio = TEMPLATES_DELETAR_TEMPLATE,
+        LeBio = TEMPLATES_LE_TEMPLATES_EMPREGADOS, LeListaCpfCompleta = TEMPLATE_SOMENTE_LE_LISTA_USUARIOS,
         // 6
-        NENHUM, ENVIO_USUARIOS, EXCLUSAO_USUARIOS, RECEBIMENTO_TEMPLATES, LISTA_USUARIOS,
-        // S
-        PROCESSO_INATIVO, TRABALHADOR_BIO, LIMPAR_BASE, DELETAR_USUARIOS, LISTAR_IDS
+        NENHUM = SEM_TRATAMENTO, ENVIO_USUARIOS = TEMPLATES_GRAVA_TEMPLATE, EXCLUSAO_USUARIOS = TEMPLATES_DELETAR_TEMPLATE,
+        RECEBIMENTO_TEMPLATES = TEMPLATES_LE_TEMPLATES_EMPREGADOS, LISTA_USUARIOS = TEMPLATE_SOMENTE_LE_LISTA_USUARIOS,
+        // S (its GerenciamentoBio sends with DELETAR_USUARIOS, excludes with LIMPAR_BASE, reads templates with TRABALHADOR_BIO)
+        PROCESSO_INATIVO = SEM_TRATAMENTO, TRABALHADOR_BIO = TEMPLATES_LE_TEMPLATES_EMPREGADOS, LIMPAR_BASE = TEMPLATES_DELETAR_TEMPLATE,
+        DELETAR_USUARIOS = TEMPLATES_GRAVA_TEMPLATE, LISTAR_IDS = TEMPLATE_SOMENTE_LE_LISTA_USUARIOS
     }
 
     // [proven namespace: 6 qualifies it]. NotificarParaUsuarioEventArgs.EstadoNotificacao (switch/case).
@@ -36,12 +41,13 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
     // NotificarParaUsuarioEventArgs / NotificarRecebimentoParaUsuarioEventArgs .EstadoResultadoProcesso (switch/case and ==).
     public enum EnumEstadoResultadoFinalProcesso
     {
-        // Spellings that mean the same share one value: the clock's managers raise Sucesso or Falha.
+        // Spellings that mean the same share one value: the clock's managers raise Sucesso or Falha
+        // (template managers also TemplateIncompativelComDispositivo).
         Sucesso,                                             // P 5 6
         ErroSendoCliente, ErroDesconhecido, TratamentoTimeOut, TemplateIncompativelComDispositivo, // P
         Aguardando, NenhumRegistro, TemplateIncompativel = TemplateIncompativelComDispositivo, // 5
         Falha = ErroDesconhecido,                            // 5 6
-        Erro, FalhaComandoRep,                               // 6
+        Erro = NenhumRegistro + 1, FalhaComandoRep,          // 6 (own values: V6 handles Erro and Falha apart)
         SUCESSO = Sucesso, ERRO = ErroDesconhecido, TIMEOUT = TratamentoTimeOut // S
     }
 
