@@ -33,9 +33,11 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         // Spellings that mean the same share one value: the clock's managers raise Sucesso or Erro.
         Sucesso,                                             // P 5 6
         Erro, EnviarSDKT1Vazio, RecebeResultado,             // P
-        AguardandoProcessamento, ProcessandoRegistros, Falha = Erro,// 5
+        AguardandoProcessamento, ProcessandoRegistros,       // 5
         Processado,                                          // 6
-        SUCESSO = Sucesso, ERRO = Erro, INICIARPROCESSO      // S
+        INICIARPROCESSO,                                     // S
+        Falha = Erro,                                        // 5
+        SUCESSO = Sucesso, ERRO = Erro                       // S
     }
 
     // NotificarParaUsuarioEventArgs / NotificarRecebimentoParaUsuarioEventArgs .EstadoResultadoProcesso (switch/case and ==).
