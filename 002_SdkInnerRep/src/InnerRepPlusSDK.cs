@@ -1110,7 +1110,6 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.TimeoutSagem = 0;
                 _ajusteBiometrico.DedoDuplicadoSagem = 0;
                 _ajusteBiometrico.AdvancedMadchine = 0;
-                _ajusteBiometrico.BioFiltro = 0;
                 _ajusteBiometrico.FFD = 0;
 
                 
@@ -1199,7 +1198,6 @@ namespace Sdk_Inner_Rep
                 // The LFD and LC fields are zeroed so only the LM family's values remain in
                 // _ajusteBiometrico.
                 _ajusteBiometrico.BioCaptura = 0;
-                _ajusteBiometrico.BioFiltro = 0;
                 _ajusteBiometrico.BioIdent = 0;
                 _ajusteBiometrico.BioVerif = 0;
                 _ajusteBiometrico.BioTimeOut = 0;
@@ -2555,7 +2553,7 @@ namespace Sdk_Inner_Rep
                 if (numDigitosFixos < 4)
                     return (int)ConfigInnerRep.ERRO_NUMERO_DIGITOS_FIXOS_INVALIDO;
 
-                if (tipoCartao < 0 && tipoCartao > 5)
+                if (tipoCartao < 0 || tipoCartao > 5)
                     return (int)ConfigInnerRep.ERRO_TIPO_FORMATO_ERRADO;
 
                 return (int)ConfigInnerRep.SUCESSO;

@@ -3541,7 +3541,6 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.TimeoutSagem = 0;
                 _ajusteBiometrico.DedoDuplicadoSagem = 0;
                 _ajusteBiometrico.AdvancedMadchine = 0;
-                _ajusteBiometrico.BioFiltro = 0;
 
                 _ajusteBiometrico.FFD = 0;
             }
@@ -3645,7 +3644,6 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.FFD = FFD;
 
                 _ajusteBiometrico.BioCaptura = 0;
-                _ajusteBiometrico.BioFiltro = 0;
                 _ajusteBiometrico.BioIdent = 0;
                 _ajusteBiometrico.BioVerif = 0;
                 _ajusteBiometrico.BioTimeOut = 0;
@@ -4042,7 +4040,7 @@ namespace Sdk_Inner_Rep
                     return (int)ConfigInnerRep.ERRO_FORMATO_CARTAO_BARRAS_VAZIO;
                 if (numDigitosFixos < 4)
                     return (int)ConfigInnerRep.ERRO_NUMERO_DIGITOS_FIXOS_INVALIDO;
-                if (tipoCartao < 0 && tipoCartao > 5)
+                if (tipoCartao < 0 || tipoCartao > 5)
                     return (int)ConfigInnerRep.ERRO_TIPO_FORMATO_ERRADO;
                 return (int)ConfigInnerRep.SUCESSO;
             }

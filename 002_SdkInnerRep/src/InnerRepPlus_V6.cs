@@ -4741,7 +4741,6 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.TimeoutSagem = 0;
                 _ajusteBiometrico.DedoDuplicadoSagem = 0;
                 _ajusteBiometrico.AdvancedMadchine = 0x00;
-                _ajusteBiometrico.BioFiltro = 0;
                 _ajusteBiometrico.FFD = 0;
             }
             return result;
@@ -4895,7 +4894,6 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.BioFiltro = filtro;
                 _ajusteBiometrico.FFD = FFD;
                 _ajusteBiometrico.BioCaptura = 0x00;
-                _ajusteBiometrico.BioFiltro = 0x00;
                 _ajusteBiometrico.BioIdent = 0x00;
                 _ajusteBiometrico.BioVerif = 0x00;
                 _ajusteBiometrico.BioTimeOut = 0x00;
@@ -5432,7 +5430,7 @@ namespace Sdk_Inner_Rep
                     return ((int)ConfigInnerRep.ERRO_NUMERO_DIGITOS_FIXOS_INVALIDO);
                 }
 
-                if (tipoCartao < 0 && tipoCartao > 5)
+                if (tipoCartao < 0 || tipoCartao > 5)
                 {
                     return (int)(ConfigInnerRep.ERRO_TIPO_FORMATO_ERRADO);
                 }
