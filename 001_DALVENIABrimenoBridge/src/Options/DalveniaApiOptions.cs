@@ -15,4 +15,8 @@ public class DalveniaApiOptions
     /// Sent as the X-Brimeno-ApiKey header on every published mark.
     /// </summary>
     public string BrimenoGatewayApiKey { get; set; } = "REPLACE_WITH_BRIMENO_INTEGRATION_API_KEY";
+    /// <summary>
+    /// Sent as the X-Tenant-Id header on every published mark.
+    /// </summary>
+    public string TenantId { get; set; } = "REPLACE_WITH_TENANT_ID";
 }
