@@ -554,8 +554,8 @@ namespace Sdk_Inner_Rep
         /// </summary>
         private RepBase _repBase;
         /// <summary>
-        /// Created with _repBase on the first SolicitarRegistroNsr and kept, so its handlers are
-        /// subscribed only once.
+        /// Created on the first SolicitarRegistroNsr (with _repBase, unless another call built it)
+        /// and kept, so its handlers are subscribed only once.
         /// </summary>
         private GerenciadorColetaRepPlusSdk _gerenciadorColetaSdk;
         /// <summary>
@@ -3476,10 +3476,11 @@ namespace Sdk_Inner_Rep
                 // value is not overwritten afterwards.
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 tarefas.IniciarProcesso();
-                // Sleeps 5 ms per pass until the handler replaces AGUARDANDO.
+                // Sleeps 5 ms per pass until the handler replaces AGUARDANDO or the limit is reached.
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
@@ -3524,6 +3525,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if(countTempo>=TEMPO_ESPERA_ERRO)
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
@@ -3564,6 +3566,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if(countTempo>=TEMPO_ESPERA_ERRO)
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
@@ -4303,9 +4306,9 @@ namespace Sdk_Inner_Rep
         {
             // The collection manager and its handlers are created only on the first call and
             // reused afterwards.
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
-                _repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
+                _repBase = _repBase ?? new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
                                             _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel,
                                             _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal,
                                             _tempoEsperaConexao);

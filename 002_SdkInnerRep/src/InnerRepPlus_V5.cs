@@ -1393,6 +1393,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
@@ -1808,12 +1809,12 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int SolicitarRegistroNsr(int nsrSolicitado)
         {
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
                 // _repBase is built once, from the field values at this moment. Later Definir
                 // calls reassign fields such as address, port, key and passwords, and those new
                 // values do not reach this cached object.
-                this._repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao,  _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, _repClient,
+                this._repBase = this._repBase ?? new RepBio(_ipAddress, _port, _repId, _chaveComunicacao,  _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, _repClient,
                     _portaServidor, _tempoespera, _cpfResponsavel, _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal, _tempoEsperaConexao);
                 
                 _gerenciadorColetaSdk = GerenciadorColetaRepPlusSdk.getInstance(_repBase);
@@ -2840,6 +2841,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int) ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
@@ -3714,6 +3716,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
@@ -4139,6 +4142,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {

@@ -1898,7 +1898,7 @@ namespace Sdk_Inner_Rep
         }
 
         /// <summary>
-        /// Only Processado and Sucesso notifications change the result. Any other state leaves
+        /// Only Sucesso and Falha notifications change the result. Any other state leaves
         /// AGUARDANDO until the caller's count runs out. EnviarRelogio, EnviarRelogioComIncremento,
         /// EnviarAjusteBiometrico, EnviarFusoHorario and SolicitarFusoHorario all share this
         /// handler.
@@ -1907,11 +1907,11 @@ namespace Sdk_Inner_Rep
         {
             switch (e.EstadoNotificacao)
             {
-                case BrimeNo.GerenciadorRep.Bi.Dominio.EnumEstadoNotificacaoParaUsuario.Processado:
+                case BrimeNo.GerenciadorRep.Bi.Dominio.EnumEstadoNotificacaoParaUsuario.Sucesso:
                     _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     break;
 
-                case BrimeNo.GerenciadorRep.Bi.Dominio.EnumEstadoNotificacaoParaUsuario.Sucesso:
+                case BrimeNo.GerenciadorRep.Bi.Dominio.EnumEstadoNotificacaoParaUsuario.Falha:
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     break;
             }
@@ -2402,9 +2402,9 @@ namespace Sdk_Inner_Rep
             // LerStatusColeta until it leaves EM_ANDAMENTO, then reads LerRegistroLinha and the
             // other Ler* values. Handlers are attached only in this creation branch, so they are
             // attached once per instance.
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
-                _repBase = new RepBio(this._ipAddress, this._port, _repId, this._chaveComunicacao, this._empregador,
+                _repBase = _repBase ?? new RepBio(this._ipAddress, this._port, _repId, this._chaveComunicacao, this._empregador,
                                                 this._local, this._senhaRelogio, this._senhaComunic, this._senhaBio, this._repClient,
                                                 this._portaServidor, this._tempoespera, this._cpfResponsavel, this._hostDNS, this._DNS,
                                                 this._nomeRep, this._HostHabilitado, this._host, this._tipoConexao, _TipoTerminal, _tempoEsperaConexao);

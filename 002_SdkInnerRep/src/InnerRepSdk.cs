@@ -2147,8 +2147,8 @@ namespace Sdk_Inner_Rep
              
             GerenciadorRelogio gerenciador = new GerenciadorRelogio(reginfo);
 
-            // The result arrives through this handler. The wait loop below only ends when the
-            // handler moves _resultadoComunicacao away from AGUARDANDO.
+            // The result arrives through this handler. The wait loop below ends when the handler
+            // moves _resultadoComunicacao away from AGUARDANDO, or with ERRO after TEMPO_ESPERA_ERRO ms.
             gerenciador.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(this.enviaRelogio_OnNotificarParaUsuario);
             gerenciador.ChamadaSDK = true;
 
@@ -2164,6 +2164,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
 
                if (countTempo >= TEMPO_ESPERA_ERRO)
@@ -2202,6 +2203,7 @@ namespace Sdk_Inner_Rep
                 while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
@@ -2542,13 +2544,13 @@ namespace Sdk_Inner_Rep
         /// <returns>Retorna um Enum <see cref="InicioLeituraRegistroNsr"/> com o resultado da da função.</returns>
         public int SolicitaRegistroDoNsr(int nsrSolicitado)
         {
-            // The connection and collection manager are created on the first request only. Later
-            // requests reuse them, and the event handlers are attached just once.
-            if (_repBase == null)
+            // The collection manager is created on the first request only (the connection too, unless
+            // another call built it). Later requests reuse them, and the event handlers are attached just once.
+            if (_gerenciadorColetaSdk == null)
             {
                 // Captures the settings current at the first call. Later changes to the IP, port
                 // or key do not affect this shared object.
-                _repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _tempoEsperaConexao);
+                _repBase = _repBase ?? new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _tempoEsperaConexao);
                 _gerenciadorColetaSdk = GerenciadorColetaSdk.getInstance(_repBase);
                 _gerenciadorColetaSdk.OnNotificarColetaParaSdk += new EventHandler<NotificarRegistroDoNsrSolicitadoEventArgs>(this.gerenciadorColeta_OnNotificarColetaParaSdk);
                 _gerenciadorColetaSdk.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(this.configGerais_OnNotificarParaUsuario);

@@ -5,17 +5,20 @@ namespace BrimeNo.Framework.Comunicacao.REPAFD
 {
     // [proven namespace: P qualifies it]. Read from NotificarRegistroDoNsrSolicitadoEventArgs and switched on. S P 5 6.
     // P/5 also return (int)value to COM clients from LerResultadoColeta/RecebeResultadoLeitura, so real values leak.
+    // Spellings that mean the same share one value: found, found as the last NSR, no such NSR. The numbers are the ones
+    // V6 LerResultadoColeta documents (1 valid, 2 valid and last, 3 nonexistent, 4 nonexistent but last); no switch
+    // holds two labels of one value.
     public enum ResultadoBuscaRegistroNsr
     {
-        // P
-        RegistroDoNsrSolicitadoEncontrado, RegistroDoNsrSolicitado_ErroComunicacao,
-        RegistroDoNsrSolicitado_ProblemaDeDispositivo, RegistroDoNsrSolicitado_ProblemaDeProtocolo,
-        // S
-        SUCESSO_COM_REGISTRO, SUCESSO_ULTIMO_REGISTRO, SUCESSO_SEM_REGISTRO, ERRO,
-        // 5
-        NSR_ENCONTRADO, NSR_ENCONTRADO_ERRO, NSR_NAO_ENCONTRADO, NSR_INVALIDO,
         // 6
-        ValidoEncontrado, ValidoUltimoNsr, InexistenteUltimoNsr, InexistenteMortoUltimoNsr
+        ValidoEncontrado = 1, ValidoUltimoNsr = 2, InexistenteUltimoNsr = 3, InexistenteMortoUltimoNsr = 4,
+        // P
+        RegistroDoNsrSolicitadoEncontrado = ValidoEncontrado, RegistroDoNsrSolicitado_ErroComunicacao = 5,
+        RegistroDoNsrSolicitado_ProblemaDeDispositivo = 6, RegistroDoNsrSolicitado_ProblemaDeProtocolo = 7,
+        // S
+        SUCESSO_COM_REGISTRO = ValidoEncontrado, SUCESSO_ULTIMO_REGISTRO = ValidoUltimoNsr, SUCESSO_SEM_REGISTRO = InexistenteUltimoNsr, ERRO = 8,
+        // 5
+        NSR_ENCONTRADO = ValidoEncontrado, NSR_ENCONTRADO_ERRO = 9, NSR_NAO_ENCONTRADO = InexistenteUltimoNsr, NSR_INVALIDO = 10
     }
 
     // AFD record-type enums. Only used as (int)X compared with NotificarRegistroDoNsrSolicitadoEventArgs.TipoRegistro.
