@@ -42,7 +42,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
         public void CarregaListaSdkParaProcessar(ProcessoTemplates processo, List<UsuarioBio> lista)
         {
-            _listaParaProcessar = Copiar(lista);
+            _listaParaProcessar = lista.ConvertAll<UsuarioBio>(RepSimulado.Copiar<UsuarioBio>);
         }
 
         public void IniciarProcesso(ProcessoTemplates processo)
@@ -71,7 +71,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         // Called by the SDK from inside its handler of OnNotificarParaUsuario.
         public void CarregaListaSdkProcessada(ref List<UsuarioBio> lista, ProcessoTemplates processo)
         {
-            lista = Copiar(_listaProcessada);
+            lista = _listaProcessada.ConvertAll<UsuarioBio>(RepSimulado.Copiar<UsuarioBio>);
         }
 
         public void EncerrarConexao() { }
@@ -155,16 +155,6 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         private bool TemplateCompativel(string template)
         {
             return string.IsNullOrWhiteSpace(template) || Array.IndexOf(_tamanhosTemplate, template.Trim().Length) >= 0;
-        }
-
-        private static List<UsuarioBio> Copiar(List<UsuarioBio> lista)
-        {
-            List<UsuarioBio> copia = new List<UsuarioBio>();
-            foreach (UsuarioBio usuario in lista)
-            {
-                copia.Add(RepSimulado.CopiarUsuarioBio(usuario));
-            }
-            return copia;
         }
     }
 

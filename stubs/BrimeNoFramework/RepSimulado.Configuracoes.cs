@@ -183,45 +183,12 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
                 NotificarRegistrosConfiguracoesEventArgs e = new NotificarRegistrosConfiguracoesEventArgs();
                 e.EntRepBase = rep;
-                e.EntRelogio = new Relogio { InicioHorVerao = _horarioVerao.InicioHorVerao, FimHorVerao = _horarioVerao.FimHorVerao };
+                e.EntRelogio = Copiar(_horarioVerao);
                 e.EntFormatoBarras = Copiar(_formatoBarras);
                 e.EntFormatoProx = Copiar(_formatoProx);
                 e.EntAjusteBio = Copiar(_ajusteBiometrico);
                 return e;
             }
-        }
-
-        private static FormatoCartao Copiar(FormatoCartao formato)
-        {
-            return new FormatoCartao
-            {
-                formatoCartao = formato.formatoCartao,
-                formatoCartaoID = formato.formatoCartaoID,
-                descricaoFormato = formato.descricaoFormato,
-                numDigitosFixos = formato.numDigitosFixos
-            };
-        }
-
-        private static ConfiguracaoBarras20 Copiar(ConfiguracaoBarras20 barras)
-        {
-            return new ConfiguracaoBarras20
-            {
-                tab1TipoCartao = barras.tab1TipoCartao, tab1QtdDigitos = barras.tab1QtdDigitos, tab1DigitosLidos = barras.tab1DigitosLidos,
-                tab2TipoCartao = barras.tab2TipoCartao, tab2QtdDigitos = barras.tab2QtdDigitos, tab2DigitosLidos = barras.tab2DigitosLidos,
-                tab3TipoCartao = barras.tab3TipoCartao, tab3QtdDigitos = barras.tab3QtdDigitos, tab3DigitosLidos = barras.tab3DigitosLidos
-            };
-        }
-
-        private static AjusteBiometrico Copiar(AjusteBiometrico ajuste)
-        {
-            return new AjusteBiometrico
-            {
-                BioCaptura = ajuste.BioCaptura, BioFiltro = ajuste.BioFiltro, BioIdent = ajuste.BioIdent, BioVerif = ajuste.BioVerif,
-                BioTimeOut = ajuste.BioTimeOut, BioLFD = ajuste.BioLFD, BioIdentCama = ajuste.BioIdentCama,
-                BioTimeOutCama = ajuste.BioTimeOutCama, BioDedoDuplicado = ajuste.BioDedoDuplicado, IdentSagem = ajuste.IdentSagem,
-                VerifSagem = ajuste.VerifSagem, TimeoutSagem = ajuste.TimeoutSagem, DedoDuplicadoSagem = ajuste.DedoDuplicadoSagem,
-                AdvancedMadchine = ajuste.AdvancedMadchine, FFD = ajuste.FFD
-            };
         }
     }
 }

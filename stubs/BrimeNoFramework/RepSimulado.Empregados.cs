@@ -16,7 +16,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             lock (_registros)
             {
-                Empregador copia = CopiarEmpregador(empregador);
+                Empregador copia = Copiar(empregador);
                 if (copia.Local == null)
                 {
                     copia.Local = localRep;
@@ -24,7 +24,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 Empregador = copia;
                 RegistroAfd registro = new RegistroAfd();
                 registro.Tipo = (int)RegistroAfd.TIPO_REGISTRO.TIPO_2_EMPRESA;
-                registro.Empregador = CopiarEmpregador(copia);
+                registro.Empregador = Copiar(copia);
                 AdicionarRegistro(registro);
             }
         }
@@ -34,7 +34,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             lock (_registros)
             {
-                return Empregador == null ? null : CopiarEmpregador(Empregador);
+                return Empregador == null ? null : Copiar(Empregador);
             }
         }
 
@@ -44,7 +44,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             lock (_registros)
             {
-                Empregado copia = CopiarEmpregado(empregado);
+                Empregado copia = Copiar(empregado);
                 copia.Pis = id;
                 copia.Cpf = id;
                 int indice = Empregados.FindIndex(delegate(Empregado emp) { return emp.Pis == id; });
@@ -104,7 +104,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             lock (_registros)
             {
-                return Empregados.ConvertAll<Empregado>(CopiarEmpregado);
+                return Empregados.ConvertAll<Empregado>(Copiar<Empregado>);
             }
         }
 
@@ -116,35 +116,6 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             registro.Pis = id;
             registro.Nome = nome;
             AdicionarRegistro(registro);
-        }
-
-        private static Empregador CopiarEmpregador(Empregador origem)
-        {
-            Empregador copia = new Empregador();
-            copia.RazaoSocial = origem.RazaoSocial;
-            copia.Cnpj = origem.Cnpj;
-            copia.Cpf = origem.Cpf;
-            copia.Cei = origem.Cei;
-            copia.isCnpj = origem.isCnpj;
-            copia.Local = origem.Local;
-            return copia;
-        }
-
-        private static Empregado CopiarEmpregado(Empregado origem)
-        {
-            Empregado copia = new Empregado();
-            copia.Nome = origem.Nome;
-            copia.NomeExibicao = origem.NomeExibicao;
-            copia.Senha = origem.Senha;
-            copia.VerificaBiometria = origem.VerificaBiometria;
-            copia.Pis = origem.Pis;
-            copia.Cartao = origem.Cartao;
-            copia.CartaoBarras = origem.CartaoBarras;
-            copia.CartaoProx = origem.CartaoProx;
-            copia.Teclado = origem.Teclado;
-            copia.DuplaVerificacao = origem.DuplaVerificacao;
-            copia.Cpf = origem.Cpf;
-            return copia;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             lock (_templates)
             {
-                BaseTemplates(modeloBio)[idUsuario] = CopiarUsuarioBio(usuario);
+                BaseTemplates(modeloBio)[idUsuario] = Copiar(usuario);
             }
         }
 
@@ -46,7 +46,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             lock (_templates)
             {
                 UsuarioBio usuario;
-                return BaseTemplates(modeloBio).TryGetValue(idUsuario, out usuario) ? CopiarUsuarioBio(usuario) : null;
+                return BaseTemplates(modeloBio).TryGetValue(idUsuario, out usuario) ? Copiar(usuario) : null;
             }
         }
 
@@ -58,23 +58,10 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 List<UsuarioBio> lista = new List<UsuarioBio>();
                 foreach (UsuarioBio usuario in BaseTemplates(modeloBio).Values)
                 {
-                    lista.Add(CopiarUsuarioBio(usuario));
+                    lista.Add(Copiar(usuario));
                 }
                 return lista;
             }
-        }
-
-        internal static UsuarioBio CopiarUsuarioBio(UsuarioBio usuario)
-        {
-            UsuarioBio copia = new UsuarioBio();
-            copia.Template1 = usuario.Template1;
-            copia.Template2 = usuario.Template2;
-            copia.TipoTemplate = usuario.TipoTemplate;
-            copia.IdResultado = usuario.IdResultado;
-            copia.IdBiometria = usuario.IdBiometria;
-            copia.Pis = usuario.Pis;
-            copia.Cpf = usuario.Cpf;
-            return copia;
         }
     }
 }

@@ -4,6 +4,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 
 namespace BrimeNo.GerenciadorRep.Bi.Dominio
@@ -105,6 +106,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         public int UltimoNsr
         {
             get { lock (_registros) { return _registros.Count; } }
+        }
+
+        private static readonly MethodInfo _copiaRasa = typeof(object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // A copy of an entity (its members are all text and values), so no caller shares the clock's own object.
+        internal static T Copiar<T>(T origem) where T : class
+        {
+            return (T)_copiaRasa.Invoke(origem, null);
         }
 
         // The record with that NSR, or null.
