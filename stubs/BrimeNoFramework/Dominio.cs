@@ -53,7 +53,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         SUCESSO = Sucesso, ERRO = ErroDesconhecido, TIMEOUT = TratamentoTimeOut // S
     }
 
-    public enum REPFormatoCartao { BARRAS_FORMATO_3, BARRAS_FORMATO_4 }   // 6; (int)X compared with the SDK's own format-id dictionary
+    public enum REPFormatoCartao { BARRAS_FORMATO_3 = 3, BARRAS_FORMATO_4 = 4 }   // 6; (int)X compared with the ids 3 and 4 of the SDK's own format-id dictionary
 
     // One AFD record kept by the clock stand-in (RepSimulado), numbered by NSR; P also names its nested enum.
     public class RegistroAfd
@@ -61,11 +61,13 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         public int Nsr { get; set; }
         public int Tipo { get; set; }                       // a TIPO_REGISTRO value
         public DateTime DataHora { get; set; }               // when the clock wrote it
+        public int FusoHorario { get; set; }                 // the clock's time zone then, in hours behind UTC
         public DateTime DataHoraAnterior { get; set; }       // type 4: the clock time before the change
         public string Pis { get; set; }                      // type 3 and 5: the employee (PIS or CPF)
         public string Nome { get; set; }                     // type 5: the employee's name
         public char Operacao { get; set; }                   // type 5: I include, A alter, E exclude
         public Empregador Empregador { get; set; }           // type 2: the employer as received
+        public string CpfResponsavel { get; set; }           // type 2: the responsible CPF that came with it
 
         public enum TIPO_REGISTRO
         {

@@ -41,6 +41,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
         // The address and port name the clock; every RepBio built for them reaches the same clock stand-in.
         internal string EnderecoIp { get; set; }
         internal Empregador EmpregadorRep { get; set; }
+        internal string CpfResponsavel { get; set; }     // the CPF the clock writes in the employer records of V5/V6
 
         // P 5 6 (the common one, 21 args)
         public RepBio(string ipAddress, int porta, ushort repId, string chaveComunicacao, Empregador empregador, string local,
@@ -49,6 +50,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
                       int tipoConexao, int tipoTerminal, int tempoEsperaConexao)
             : this(ipAddress, porta, repId, chaveComunicacao, empregador, local, senhaRelogio, senhaComunic, senhaBio, repClient, portaServidor, tempoEspera, tempoEsperaConexao)
         {
+            CpfResponsavel = cpfResponsavel;
             nomeServidor = hostDNS;
             DNS = dns;
             TipoConexaoDNS = hostHabilitado ? 1 : 0;

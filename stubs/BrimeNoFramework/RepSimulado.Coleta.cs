@@ -5,7 +5,7 @@
 //   InnerRepPlus_V5 / V6: NSR (9), type (1), date and time yyyy-MM-ddTHH:mm:ss with offset +-HHmm at 10 (24), the
 //   record's data from 34.
 // Data: type 2 the employer (S/P: identifier type at 22, CNPJ/CPF 14, CEI 12, name 150, location 100, so the 177
-// characters from 22 hold it; V5/V6: responsible CPF 14 (not kept by the clock), identifier type at 48, CNPJ/CPF 14
+// characters from 22 hold it; V5/V6: responsible CPF 14 (sent with the employer), identifier type at 48, CNPJ/CPF 14
 // at 49, CEI 16, name 150, location 100, so the 180 characters from 49 hold it); type 3 the worker (S/P: PIS 12;
 // V5/V6: the 11 digits the bridge reads); type 4 the time before the change; type 5 the operation I/A/E, the worker
 // and the name (52).
@@ -47,7 +47,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         private static string LinhaAfd(RegistroAfd registro, bool layoutV5)
         {
             StringBuilder linha = new StringBuilder();
-            linha.Append(registro.Nsr.ToString("D9")).Append(registro.Tipo).Append(DataAfd(registro.DataHora, layoutV5));
+            linha.Append(registro.Nsr.ToString("D9")).Append(registro.Tipo).Append(DataAfd(registro.DataHora, registro.FusoHorario, layoutV5));
             int tamanhoId = layoutV5 ? 11 : 12;
             switch (registro.Tipo)
             {
@@ -55,7 +55,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     Empregador empregador = registro.Empregador;
                     if (layoutV5)
                     {
-                        linha.Append(Numero("", 14));
+                        linha.Append(Numero(registro.CpfResponsavel, 14));
                     }
                     linha.Append(empregador.isCnpj ? '1' : '2');
                     linha.Append(Numero(empregador.isCnpj ? empregador.Cnpj : empregador.Cpf, 14));
@@ -66,7 +66,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     linha.Append(Numero(registro.Pis, tamanhoId));
                     break;
                 case (int)RegistroAfd.TIPO_REGISTRO.TIPO_4_ACERTO_RELOGIO:
-                    linha.Append(DataAfd(registro.DataHoraAnterior, layoutV5));
+                    linha.Append(DataAfd(registro.DataHoraAnterior, registro.FusoHorario, layoutV5));
                     break;
                 case (int)RegistroAfd.TIPO_REGISTRO.TIPO_5_EXCLUSAO_REINCLUSAO_ALTERACAO:
                     linha.Append(registro.Operacao).Append(Numero(registro.Pis, tamanhoId)).Append(Texto(registro.Nome, 52));
@@ -75,14 +75,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             return linha.ToString();
         }
 
-        private static string DataAfd(DateTime dataHora, bool layoutV5)
+        // V5/V6: the offset is the clock's time zone (hours behind UTC) when it wrote the record.
+        private static string DataAfd(DateTime dataHora, int fusoHorario, bool layoutV5)
         {
             if (!layoutV5)
             {
                 return dataHora.ToString("ddMMyyyyHHmm", CultureInfo.InvariantCulture);
             }
-            TimeSpan fuso = TimeZoneInfo.Local.GetUtcOffset(dataHora);
-            return dataHora.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + (fuso < TimeSpan.Zero ? "-" : "+") + fuso.ToString("hhmm");
+            return dataHora.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "-" + fusoHorario.ToString("D2") + "00";
         }
 
         // A number right-aligned with zeros in its field; a longer one keeps its last digits.

@@ -11,8 +11,9 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
     public partial class RepSimulado
     {
         // Keeps a copy of the employer received and writes its type 2 record. The location goes with the
-        // employer when it carries one, else the clock's own location as sent with the connection.
-        internal void GravarEmpregador(Empregador empregador, string localRep)
+        // employer when it carries one, else the clock's own location as sent with the connection; the record
+        // also carries the responsible CPF sent with the request (none from InnerRepSdk).
+        internal void GravarEmpregador(Empregador empregador, string localRep, string cpfResponsavel)
         {
             lock (_registros)
             {
@@ -25,6 +26,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 RegistroAfd registro = new RegistroAfd();
                 registro.Tipo = (int)RegistroAfd.TIPO_REGISTRO.TIPO_2_EMPRESA;
                 registro.Empregador = Copiar(copia);
+                registro.CpfResponsavel = cpfResponsavel;
                 AdicionarRegistro(registro);
             }
         }

@@ -49,8 +49,9 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
         public static RepSimulado Obter(RepBase repBase)
         {
+            // Connection type 2 names the clock by its host, as DefinirParametrosComunicacaoHost sets it.
             RepBio repBio = repBase as RepBio;
-            return Obter(repBio != null ? repBio.EnderecoIp : repBase.Host, repBase.Porta);
+            return Obter(repBio != null && repBase.TipoConexao != 2 ? repBio.EnderecoIp : repBase.Host, repBase.Porta);
         }
 
         // The clock's own date and time.
@@ -73,13 +74,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             }
         }
 
-        // Appends a record with the next NSR, stamped with the clock's time.
+        // Appends a record with the next NSR, stamped with the clock's time and time zone.
         public RegistroAfd AdicionarRegistro(RegistroAfd registro)
         {
             lock (_registros)
             {
                 registro.Nsr = _registros.Count + 1;
                 registro.DataHora = DataHora;
+                registro.FusoHorario = FusoHorario;
                 _registros.Add(registro);
                 return registro;
             }

@@ -46,6 +46,14 @@ public class ColetaSdkTests
         Assert.EndsWith(trabalhador, linhas[3]);
     }
 
+    // V5/V6 lines: the responsible CPF sent with the employer, and each time stamp with the clock's time zone when it
+    // wrote the record (3 hours behind UTC until EnviarFusoHorario(2), sent before the clock).
+    private static void AssertCpfEFusos(List<string> linhas)
+    {
+        Assert.Equal("000" + Cpf, linhas[0][34..48]);
+        Assert.Equal(["-0300", "-0300", "-0200", "-0200"], linhas.Select(l => l[29..34]));
+    }
+
     private static int[] Resultados(ResultadoBuscaRegistroNsr encontrado, ResultadoBuscaRegistroNsr ultimo) =>
         [(int)encontrado, (int)encontrado, (int)encontrado, (int)ultimo];
 
@@ -120,6 +128,7 @@ public class ColetaSdkTests
         Assert.Equal(0, sdk.EnviarEmpregador());
         Assert.Equal(0, sdk.IncluirFuncionariosLista("Ana Souza", Cpf, "0", "0", "0", "Ana", "", false));
         Assert.Equal(0, sdk.EnviarListaCompletaFuncionarios());
+        Assert.Equal(0, sdk.EnviarFusoHorario(2));
         Assert.Equal(0, sdk.EnviarRelogio());
         Marcar(3022, "0" + Cpf);
         Assert.Equal(0, sdk.SolicitarRelogio());
@@ -129,6 +138,7 @@ public class ColetaSdkTests
         sdk.FinalizarLeitura();
 
         AssertLinhas(coleta.Linhas, Cpf);
+        AssertCpfEFusos(coleta.Linhas);
         Assert.Equal(Resultados(ResultadoBuscaRegistroNsr.NSR_ENCONTRADO, ResultadoBuscaRegistroNsr.NSR_ENCONTRADO), coleta.Resultados);
         Assert.Equal(((int)InnerRepPlus_V5.StatusLeitura.FINALIZADA_SEM_REGISTRO, (int)ResultadoBuscaRegistroNsr.NSR_NAO_ENCONTRADO), (coleta.Status, coleta.Resultado));
         Assert.Equal("4", sdk.LerNumUltimoNsr());
@@ -149,6 +159,7 @@ public class ColetaSdkTests
         Assert.Equal(0, sdk.EnviarEmpregador());
         Assert.Equal(0, sdk.IncluirFuncionariosLista("Ana Souza", Cpf, "0", "0", "0", "Ana", "", false));
         Assert.Equal(0, sdk.EnviarListaCompletaFuncionarios());
+        Assert.Equal(0, sdk.EnviarFusoHorario(2));
         Assert.Equal(0, sdk.EnviarRelogio());
         Marcar(3023, "0" + Cpf);
         Assert.Equal(0, sdk.SolicitarRelogio());
@@ -158,6 +169,7 @@ public class ColetaSdkTests
         sdk.FinalizarLeitura();
 
         AssertLinhas(coleta.Linhas, Cpf);
+        AssertCpfEFusos(coleta.Linhas);
         Assert.Equal(Resultados(ResultadoBuscaRegistroNsr.ValidoEncontrado, ResultadoBuscaRegistroNsr.ValidoUltimoNsr), coleta.Resultados);
         Assert.Equal(((int)InnerRepPlus_V6.StatusLeitura.FINALIZADA_SEM_REGISTRO, (int)ResultadoBuscaRegistroNsr.InexistenteUltimoNsr), (coleta.Status, coleta.Resultado));
         Assert.Equal("4", sdk.LerNumUltimoNsr());

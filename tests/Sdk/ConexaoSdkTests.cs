@@ -1,9 +1,10 @@
 using Sdk_Inner_Rep;
 using Xunit;
+using static Dalvenia.Tests.Sdk.ConfiguracoesApoio;
 
 namespace Dalvenia.Tests.Sdk;
 
-// Connection setup (K1) of the four SDK classes against the clock stand-in on 127.0.0.1 (ports 3000-3003).
+// Connection setup (K1) of the four SDK classes against the clock stand-in on 127.0.0.1 (ports 3000-3007).
 public class ConexaoSdkTests
 {
     private const string Chave = "**AUTENTICACAO**";
@@ -63,5 +64,21 @@ public class ConexaoSdkTests
         Assert.Equal(0, sdk.DefinirRepIniciaConexao(3003, 30));
         Assert.Equal(0, sdk.SolicitarRelogio());
         Assert.NotEmpty(sdk.LerRelogio());
+    }
+
+    // A connection by host name reaches the clock that the host names: what it sends is read back over its address.
+    [Theory, MemberData(nameof(RepPlus), MemberType = typeof(ConfiguracoesApoio))]
+    public void ConexaoPorHostAlcancaORelogioDoHost(string classe)
+    {
+        int porta = Porta(3004, classe);
+        dynamic sdk = classe switch { "P" => new InnerRepPlusSDK(), "V5" => new InnerRepPlus_V5(), _ => (object)new InnerRepPlus_V6() };
+        Assert.Equal(0, (int)sdk.DefinirParametrosComunicacaoHost(Cpf, "127.0.0.1", Chave));
+        Assert.Equal(0, (int)sdk.DefinirPortaComunicacao(porta));
+        Assert.Equal(0, (int)sdk.DefinirSenhas("121212", "343434", "565656"));
+        Assert.Equal(0, (int)sdk.EnviarSenhas());
+
+        dynamic leitor = Novo(classe, porta);
+        Assert.Equal(0, (int)leitor.SolicitarConfiguracoesRep());
+        Assert.Equal("121212", (string)leitor.LerSenhaComunicacao());
     }
 }

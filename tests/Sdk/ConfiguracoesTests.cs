@@ -38,7 +38,8 @@ public class ConfiguracoesTests
         Assert.Equal(porta.ToString(), (string)leitor.LerPorta());
     }
 
-    // Each send on its own; a refused value is not stored, so what the clock gets is the last one accepted.
+    // Each send on its own; a refused value is not stored, so what the clock gets is the last one accepted. The 50-character
+    // barcode format (table id 3) is kept as its first 16 fields.
     [Theory, MemberData(nameof(RepPlus), MemberType = typeof(ConfiguracoesApoio))]
     public void EnviosSeparados_LevamSoOQueFoiAceito(string classe)
     {
@@ -47,7 +48,7 @@ public class ConfiguracoesTests
         Assert.Equal(0, (int)rep.DefinirSenhas("444444", "555555", "666666"));
         Assert.Equal((int)InnerRepPlusSDK.ConfigInnerRep.ERRO_SENHA_COMUNIC, (int)rep.DefinirSenhas("44444", "555555", "666666"));
         Assert.Equal(0, (int)rep.EnviarSenhas());
-        Assert.Equal(0, (int)rep.DefinirFormatoCartao(Sequencia, 0, Prox));
+        Assert.Equal(0, (int)rep.DefinirFormatoCartao(Sequencia + " 02", 0, Prox));
         Assert.Equal((int)InnerRepPlusSDK.ConfigInnerRep.ERRO_FORMATO_CARTAO_BARRAS, (int)rep.DefinirFormatoCartao("01 02 03", 0, Prox));
         Assert.Equal(0, (int)rep.EnviarFormatoCartao());
         Assert.Equal(0, (int)rep.DefinirHorarioVeraoSemMinutos(1, 11, 2026, 28, 2, 2027));
