@@ -25,7 +25,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
         protected override bool Executar()
         {
-            Rep.GravarEmpregador(_empregador, _repBase.Local, ((RepBio)_repBase).CpfResponsavel);
+            Rep.GravarEmpregador(_empregador, _repBase);
             return true;
         }
     }
@@ -194,7 +194,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
         protected override bool Executar()
         {
-            Rep.GravarEmpregador(_empregador, _repBase.Local, ((RepBio)_repBase).CpfResponsavel);
+            Rep.GravarEmpregador(_empregador, _repBase);
             return true;
         }
     }

@@ -11,22 +11,22 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
     public partial class RepSimulado
     {
         // Keeps a copy of the employer received and writes its type 2 record. The location goes with the
-        // employer when it carries one, else the clock's own location as sent with the connection; the record
+        // employer when it carries one, else the clock's own location as sent with the request; the record
         // also carries the responsible CPF sent with the request (none from InnerRepSdk).
-        internal void GravarEmpregador(Empregador empregador, string localRep, string cpfResponsavel)
+        internal void GravarEmpregador(Empregador empregador, RepBase repBase)
         {
             lock (_registros)
             {
                 Empregador copia = Copiar(empregador);
                 if (copia.Local == null)
                 {
-                    copia.Local = localRep;
+                    copia.Local = repBase.Local;
                 }
                 Empregador = copia;
                 RegistroAfd registro = new RegistroAfd();
                 registro.Tipo = (int)RegistroAfd.TIPO_REGISTRO.TIPO_2_EMPRESA;
                 registro.Empregador = Copiar(copia);
-                registro.CpfResponsavel = cpfResponsavel;
+                registro.CpfResponsavel = ((RepBio)repBase).CpfResponsavel;
                 AdicionarRegistro(registro);
             }
         }
