@@ -1,6 +1,7 @@
 using System.Reflection;
 using DALVENIA.BrimenoBridge.Models;
 using DALVENIA.BrimenoBridge.Services;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Dalvenia.Tests.Bridge;
@@ -35,5 +36,25 @@ public class ComLineParsingTests
             Assert.Equal((pis, nsr), (mark.Pis, mark.Nsr));
             Assert.Equal(DateTime.Parse(utc!).ToUniversalTime(), mark.DataHoraMarcacaoUtc);
         }
+    }
+
+    // An SDK that reports a quantity and answers its lines by index (2 and 3 here; no line by sequence number).
+    public sealed class IndexedLinesSdk
+    {
+        public int LerQuantidade() => 4;
+
+        public string LerRegistroLinha(int indice) => indice is 2 or 3 ? "linha " + indice : string.Empty;
+    }
+
+    [Fact]
+    public void ComCollectionFlow_ReadsTheIndexedLinesOnce_NotOncePerCandidateSequenceNumber()
+    {
+        using var host = BridgeTestHost.Build(new RecordingHandler());
+        var source = host.Services.GetRequiredService<BrimenoComMarkSource>();
+        var flow = typeof(BrimenoComMarkSource).GetMethod("InvokeRepCollectionFlow", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+        var payloads = (List<object>)flow.Invoke(source, [new IndexedLinesSdk(), Activator.CreateInstance(flow.GetParameters()[1].ParameterType)])!;
+
+        Assert.Equal(["linha 2", "linha 3"], payloads);
     }
 }

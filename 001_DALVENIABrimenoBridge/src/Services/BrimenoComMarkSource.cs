@@ -4,6 +4,7 @@ using DALVENIA.BrimenoBridge.Options;
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Text.RegularExpressions;
 using System.Text.Json;
@@ -44,6 +45,7 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
             return Task.FromResult<IReadOnlyList<BrimenoMark>>([]);
         }
 
+        object? comInstance = null;
         try
         {
             var artifacts = ValidateSdkArtifacts();
@@ -53,7 +55,7 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
                 return Task.FromResult<IReadOnlyList<BrimenoMark>>([]);
             }
 
-            var comInstance = CreateComInstance();
+            comInstance = CreateComInstance();
             if (comInstance is null)
             {
                 return Task.FromResult<IReadOnlyList<BrimenoMark>>([]);
@@ -96,6 +98,14 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
         {
             _logger.LogError(ex, "COM mark source failed while reading Brimeno marks.");
             return Task.FromResult<IReadOnlyList<BrimenoMark>>([]);
+        }
+        finally
+        {
+            // Each cycle creates its own instance, so it is released when the cycle's read ends.
+            if (comInstance is not null && Marshal.IsComObject(comInstance))
+            {
+                Marshal.FinalReleaseComObject(comInstance);
+            }
         }
     }
 
@@ -379,6 +389,8 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
         .Distinct()
         .ToList();
 
+        // The indexed reads do not depend on the sequence number, so they run for one candidate only.
+        var indexedLinesRead = false;
         foreach (var nsr in candidateNsrs)
         {
             var anyNsrRequestSucceeded = false;
@@ -430,8 +442,9 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
             TryInvokeAndRecord(comInstance, "LerStatus", [], invocationRecords);
             TryInvokeAndRecord(comInstance, "LerResultado", [nsr], invocationRecords);
 
-            if (quantity > 0)
+            if (quantity > 0 && !indexedLinesRead)
             {
+                indexedLinesRead = true;
                 // The indexed reads are capped at 200 per line method even when the device reports
                 // more.
                 var max = Math.Min(quantity, 200);
