@@ -1029,8 +1029,8 @@ namespace Sdk_Inner_Rep
             if (chaveComunicacao.Length != TAMANHO_CHAVE_COMUNICACAO)
                 return (int)ParametrosComunicacao.ERRO_CHAVE_COMUNICACAO;
 
-            // ValidaCPF strips dots and hyphens, so a formatted CPF passes here; a null CPF or one
-            // with other non-digits makes ValidaCPF throw to the caller.
+            // ValidaCPF strips dots and hyphens, so a formatted CPF passes here; one with other
+            // non-digits is refused, and a null CPF makes ValidaCPF throw to the caller.
             if (!ValidaCPF(cpfResponsavel))
                 return (int)ParametrosComunicacao.ERRO_CPF_RESPONSAVEL;
 
@@ -1352,7 +1352,7 @@ namespace Sdk_Inner_Rep
             // Retirar tudo o que não é dígito para fazer o cálculo   
             string valor = vrCPF.Replace(".", "");
             // Only dots and hyphens are removed; any other character stays and either changes the
-            // length or makes the digit parse below throw.
+            // length or fails the digit parse below.
             valor = valor.Replace("-", "");
 
             // Os primeiros 9 números do CPF permitem calcular os dois últimos números
@@ -1373,11 +1373,11 @@ namespace Sdk_Inner_Rep
             if (igual || valor == "12345678909")
                 return false;
 
-            // int.Parse throws FormatException for a non-digit; this method does not catch it, so
-            // callers without their own try/catch see the exception.
+            // A non-digit makes the CPF invalid.
             int[] numeros = new int[11];
             for (int i = 0; i < 11; i++)
-                numeros[i] = int.Parse(valor[i].ToString());
+                if (!int.TryParse(valor[i].ToString(), out numeros[i]))
+                    return false;
 
             int soma = 0;
             // First check digit: weights 10 down to 2 over the first nine digits. A weighted sum
@@ -1503,7 +1503,7 @@ namespace Sdk_Inner_Rep
             bool ret = false;
             BrimeNo.GerenciadorRep.Bi.Dominio.CriptoBI criptobi = null;
             // tipoArquivo must be a TipoArquivoRB2 value; any other value leaves criptobi null,
-            // and the property assignments after the switch then throw.
+            // and ERRO_GERACAO is returned.
             switch ((TipoArquivoRB2)tipoArquivo)
             {
                 // Exporta Empregador
@@ -1570,6 +1570,9 @@ namespace Sdk_Inner_Rep
                     break;
             }
 
+            if (criptobi == null)
+                return erro;
+
             // An existing file with the same name is deleted first, so an export always replaces
             // it.
             if (File.Exists(caminhocompleto))
@@ -1599,7 +1602,7 @@ namespace Sdk_Inner_Rep
         public int GerarArquivoRB1(string numSerie, string caminho, int tipoArquivo)
         {
             // Same flow as GerarArquivoRB2 with RB1 names and types; a type outside the cases
-            // below leaves criptobi null and throws after the switch.
+            // below leaves criptobi null and returns ERRO_GERACAO.
             int erro = (int)ArquivoRB1.ERRO_GERACAO;
             string caminhocompleto = "";
             string separador = "";
@@ -1718,6 +1721,9 @@ namespace Sdk_Inner_Rep
                     break;
             }
 
+            if (criptobi == null)
+                return erro;
+
             // Any existing file with the target name is removed before writing.
             if (File.Exists(caminhocompleto))
                 File.Delete(caminhocompleto);
@@ -1740,8 +1746,7 @@ namespace Sdk_Inner_Rep
         private int RecuperarTipoArquivo(string pathDesCripto)
         {
             byte[] bytesArquivo;
-            // FileMode.Open throws when the file does not exist, and neither this method nor
-            // ImportarArquivoRB1 catches it.
+            // FileMode.Open throws when the file does not exist; ImportarArquivoRB1 catches it.
             using (BinaryReader b = new BinaryReader(File.Open(pathDesCripto, FileMode.Open)))
             {
                 int length = (int)(b.BaseStream.Length);
@@ -1790,8 +1795,16 @@ namespace Sdk_Inner_Rep
                 )
             {
                 // A mismatch returns 5, ARQUIVO_TEMPLATES_INCOMPATIVEL, before anything is
-                // imported.
-                int tipoArquivoImportado = this.RecuperarTipoArquivo(caminho);
+                // imported; a missing or too short file returns ERRO_GERACAO.
+                int tipoArquivoImportado;
+                try
+                {
+                    tipoArquivoImportado = this.RecuperarTipoArquivo(caminho);
+                }
+                catch
+                {
+                    return erro;
+                }
 
                 if (tipoArquivoImportado != tipoArquivo)
                 {
@@ -1831,9 +1844,8 @@ namespace Sdk_Inner_Rep
                         if (!ValidaCaracteresInvalidos(_Local, false))
                             return 4;
 
-                        // _Identificador becomes Sim or Não here, while the device-reply handler
-                        // stores 1 or 2, so LerIdentificador's format depends on the last source.
-                        _Identificador = criptobi.EntEmpregadorSDK.isCnpj ? "Sim" : "Não";
+                        // _Identificador becomes 1 for a CNPJ and 2 for a CPF, as in the device-reply handler.
+                        _Identificador = criptobi.EntEmpregadorSDK.isCnpj ? "1" : "2";
                         _CNPJ = criptobi.EntEmpregadorSDK.Cnpj;
                         _CPF = criptobi.EntEmpregadorSDK.Cpf;
                         _CEI = criptobi.EntEmpregadorSDK.Cei;
@@ -2694,14 +2706,14 @@ namespace Sdk_Inner_Rep
                 _gateway = strGateway;
                 _intervaloConexao = intervaloConexao;
                 _tempoespera = tempoespera;
-            }
             
-            // Host flag, host name, DNS and REP name are stored whatever the validation result, so
-            // they change even when the call returns an error.
-            _HostHabilitado = HostHabilitado;
-            _hostDNS = strHostDNS;
-            _DNS = strDNS;
-            _nomeRep = strNomeRep;
+                // Host flag, host name, DNS and REP name are stored with the rest, only when
+                // every value is valid.
+                _HostHabilitado = HostHabilitado;
+                _hostDNS = strHostDNS;
+                _DNS = strDNS;
+                _nomeRep = strNomeRep;
+            }
 
             return retorno;
 
@@ -3154,8 +3166,8 @@ namespace Sdk_Inner_Rep
                 if (template2.Trim() != string.Empty && (template2.Trim().Length != (int)TamanhoTemplateString.FIM2030 && template2.Trim().Length != (int)TamanhoTemplateString.FIM3030))
                     return (int)InclusaoUsuarioListaBio.ERRO_TEMPLATE2;
 
-                // Refused once the list already holds more than TEMPO_ESPERA_ERRO (10000) entries.
-                if (_listaBio.Count > TEMPO_ESPERA_ERRO)
+                // Refused once the list already holds TEMPO_ESPERA_ERRO (10000) entries.
+                if (_listaBio.Count >= TEMPO_ESPERA_ERRO)
                     return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_10000;
 
                 return (int)InclusaoUsuarioListaBio.SUCESSO;
@@ -3201,8 +3213,8 @@ namespace Sdk_Inner_Rep
                 if (template2.Trim() != string.Empty && template2.Trim().Length != (int)TamanhoTemplateString.CAMA)
                     return (int)InclusaoUsuarioListaBio.ERRO_TEMPLATE2;
 
-                // Refused once the list already holds more than 3000 entries.
-                if (_listaBio.Count > 3000)
+                // Refused once the list already holds 3000 entries.
+                if (_listaBio.Count >= 3000)
                     return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_3000;
 
                 return (int)InclusaoUsuarioListaBio.SUCESSO;
@@ -5172,10 +5184,9 @@ namespace Sdk_Inner_Rep
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TratamentoTimeOut)
                 {
-                    // A timeout empties the list but still reports SUCESSO, so callers see success
-                    // with LerQtdeListaBio at 0.
+                    // A timeout empties the list and returns ERRO.
                     _listaBio.Clear();
-                    _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.SEM_TRATAMENTO;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TemplateIncompativelComDispositivo)
@@ -5212,8 +5223,8 @@ namespace Sdk_Inner_Rep
         public int SolicitarStatusPapel()
         {
             // Both printers are reset to unknown before asking.
-            _statusImpressora1 = (int)StatusImpressora.INDEFINIDO;
-            _statusImpressora2 = (int)StatusImpressora.INDEFINIDO;
+            _statusImpressora1 = (int)StatusImpressoraRepPlus.INDEFINIDO;
+            _statusImpressora2 = (int)StatusImpressoraRepPlus.INDEFINIDO;
 
             // Built only when missing, using the current fields.
             if (_repBase == null)

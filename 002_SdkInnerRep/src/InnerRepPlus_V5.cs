@@ -900,7 +900,8 @@ namespace Sdk_Inner_Rep
 
             int[] digitos = new int[11];
             for (int i = 0; i < 11; i++)
-                digitos[i] = int.Parse(cpf[i].ToString());
+                if (!int.TryParse(cpf[i].ToString(), out digitos[i]))
+                    return false;
 
             int soma = 0;
             for (int i = 0; i < 9; i++)
@@ -2031,7 +2032,7 @@ namespace Sdk_Inner_Rep
 
                 // The limit is compared against TEMPO_ESPERA_ERRO, the same constant
                 // GerenciamentoBio uses as a wait in milliseconds.
-                if (_listaBio.Count >  TEMPO_ESPERA_ERRO)
+                if (_listaBio.Count >= TEMPO_ESPERA_ERRO)
                     return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_10000;
 
                 resultado = (int)InclusaoUsuarioListaBio.SUCESSO;
@@ -2272,13 +2273,13 @@ namespace Sdk_Inner_Rep
         }
 
         /// <summary>
-        /// Both printer values start at StatusImpressora.INDEFINIDO and change only if the status
+        /// Both printer values start at StatusImpressoraRepPlus.INDEFINIDO and change only if the status
         /// event arrives. The wait is 20000 ms in 5 ms steps.
         /// </summary>
         public int SolicitarStatusPapel()
         {
-            _statusImpressora1 = (int)StatusImpressora.INDEFINIDO;
-            _statusImpressora2 = (int)StatusImpressora.INDEFINIDO;
+            _statusImpressora1 = (int)StatusImpressoraRepPlus.INDEFINIDO;
+            _statusImpressora2 = (int)StatusImpressoraRepPlus.INDEFINIDO;
             
             if (_repBase == null)
             {
@@ -2979,7 +2980,7 @@ namespace Sdk_Inner_Rep
                         _Local = criptoBI.EntEmpregadorSDK.Local;
                         if (!ValidaCaracteresInvalidos(_Local, false))
                             return (int)ResultadoImportacaoArquivoRB2.ERRO_CARACTER_INVALIDO_LOCAL;
-                        _Identificador = criptoBI.EntEmpregadorSDK.isCnpj ? "Sim" : "Não";
+                        _Identificador = criptoBI.EntEmpregadorSDK.isCnpj ? "1" : "2";
                         _CNPJ = criptoBI.EntEmpregadorSDK.Cnpj;
                         _CPFEMPREGADOR = criptoBI.EntEmpregadorSDK.Cpf;
                         _CEI = criptoBI.EntEmpregadorSDK.Cei;
@@ -3322,7 +3323,7 @@ namespace Sdk_Inner_Rep
                 }
 
                 // The LC limit counts the whole list, including entries of other types.
-                if (_listaBio.Count > 3000)
+                if (_listaBio.Count >= 3000)
                     return (int) InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_3000;
 
                 resultado = (int)InclusaoUsuarioListaBio.SUCESSO;
@@ -3460,11 +3461,11 @@ namespace Sdk_Inner_Rep
                 this._gateway = verificaGatewayNulo;
                 this._intervaloConexao = intervaloConexao;
                 this._tempoespera = tempoespera;
+                this._HostHabilitado = HostHabilitado;
+                this._hostDNS = verificaHostDNSNulo;
+                this._DNS = verificaDNSNulo;
+                this._nomeRep = verificaNomeRepNulo;
             }
-            this._HostHabilitado = HostHabilitado;
-            this._hostDNS = verificaHostDNSNulo;
-            this._DNS = verificaDNSNulo;
-            this._nomeRep = verificaNomeRepNulo;
 
             return validaParam;
         }

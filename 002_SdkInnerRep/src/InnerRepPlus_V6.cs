@@ -833,8 +833,7 @@ namespace Sdk_Inner_Rep
             // The length is taken before trimming. The key must be exactly 16 characters including
             // any spaces, while the stored value is trimmed.
             if (chaveComunicacao.Length != TAMANHO_CHAVE_COMUNICACAO) return (int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CHAVE_COMUNICACAO;
-            // ValidaCPF throws FormatException for an 11-character value that still holds a
-            // non-digit, and that exception is not caught on this path.
+            // ValidaCPF refuses an 11-character value that still holds a non-digit.
             if (!ValidaCPF(cpfResponsavel)) return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL);
 
             return 0;
@@ -1068,8 +1067,7 @@ namespace Sdk_Inner_Rep
             // 8, so the first digit is 11−8 = 3. The second sum uses weights 11 down to 2 over ten
             // digits and gives 204. 204 mod 11 = 6, so the second digit is 5, giving 11144477735.
             // A remainder of 0 or 1 requires the digit to be 0. A null argument throws
-            // NullReferenceException. An 11-character value with any non-digit left makes
-            // int.Parse throw FormatException, which this method does not catch.
+            // NullReferenceException. An 11-character value with any non-digit left is refused.
             string valor = vrCPF.Replace(".", "");
             valor = valor.Replace("-", "");
 
@@ -1086,7 +1084,8 @@ namespace Sdk_Inner_Rep
             int[] numeros = new int[11];
 
             for (int i = 0; i < 11; i++)
-                numeros[i] = int.Parse(valor[i].ToString());
+                if (!int.TryParse(valor[i].ToString(), out numeros[i]))
+                    return false;
 
             int soma = 0;
             for (int i = 0; i < 9; i++)
@@ -2683,9 +2682,9 @@ namespace Sdk_Inner_Rep
                     }
 
 
-                    // The count is tested before adding, so an add is refused only once the list
-                    // already holds more than 10000 entries.
-                    if (_listaBio.Count > 10000)
+                    // The count is tested before adding, so an add is refused once the list
+                    // already holds 10000 entries.
+                    if (_listaBio.Count >= 10000)
                     {
                         return ((int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_10000);
                     }
@@ -3021,8 +3020,8 @@ namespace Sdk_Inner_Rep
         {
             // Reset before each request, so a failed request leaves INDEFINIDO instead of the
             // previous reading.
-            _statusImpressora1 = ((int)StatusImpressora.INDEFINIDO);
-            _statusImpressora2 = ((int)StatusImpressora.INDEFINIDO);
+            _statusImpressora1 = ((int)StatusImpressoraRepPlus.INDEFINIDO);
+            _statusImpressora2 = ((int)StatusImpressoraRepPlus.INDEFINIDO);
 
             if (_repBase == null)
             {
@@ -3966,7 +3965,7 @@ namespace Sdk_Inner_Rep
                         if (!ValidaCaracteresInvalidos(_Local, false))
                             return ((int)InnerRepPlus_V6.ResultadoImportacaoArquivoRB3.ERRO_CARACTER_INVALIDO_LOCAL);
 
-                        _Identificador = (validadorCriptografiaBi.EntEmpregadorSDK.isCnpj == true ? "Sim" : "Não");
+                        _Identificador = (validadorCriptografiaBi.EntEmpregadorSDK.isCnpj == true ? "1" : "2");
                         _CNPJ = validadorCriptografiaBi.EntEmpregadorSDK.Cnpj;
                         _CPFEMPREGADOR = validadorCriptografiaBi.EntEmpregadorSDK.Cpf;
                         _CEI = validadorCriptografiaBi.EntEmpregadorSDK.Cei;
@@ -4393,7 +4392,7 @@ namespace Sdk_Inner_Rep
 
         /// <summary>
         /// Same CPF rules as the LFD validation. Templates must be 996 characters. The list is
-        /// refused once it already holds more than 3000 entries.
+        /// refused once it already holds 3000 entries.
         /// </summary>
         private int ValidaParametrosUsuarioBioLC(string idBiometria, string template1, string template2)
         {
@@ -4425,7 +4424,7 @@ namespace Sdk_Inner_Rep
                         return ((int)InnerRepPlus_V6.InclusaoUsuarioListaBio.ERRO_TEMPLATE2);
                     }
 
-                    if (_listaBio.Count > 3000)
+                    if (_listaBio.Count >= 3000)
                     {
                         return ((int)InnerRepPlus_V6.InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_3000);
                     }
@@ -4632,12 +4631,12 @@ namespace Sdk_Inner_Rep
                 _gateway = gateway_;
                 _intervaloConexao = intervaloConexao;
                 _tempoespera = tempoespera;
+                //Os dados de DNS e nome do REP são guardados só quando a validação passa
+                _HostHabilitado = HostHabilitado;
+                _hostDNS = dns_;
+                _DNS = dns__;
+                _nomeRep = nomeREP_;
             }
-            //Os dados de DNS e nome do REP são guardados mesmo quando a validação falha
-            _HostHabilitado = HostHabilitado;
-            _hostDNS = dns_;
-            _DNS = dns__;
-            _nomeRep = nomeREP_;
 
             return validaParametrosClient;
         }

@@ -1974,14 +1974,14 @@ namespace Sdk_Inner_Rep
                 switch (_modeloBio)
                 {
                     case ((int)ModeloBio.MODELO_BIO_4000_USUARIOS):
-                        if (_listaBio.Count > 4000)
+                        if (_listaBio.Count >= 4000)
                         {
                             return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_4000;
                         }
                         break;
 
                     case ((int)ModeloBio.MODELO_BIO_100_USUARIOS):
-                        if (_listaBio.Count > 100)
+                        if (_listaBio.Count >= 100)
                         {
                             return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_100;
                         }
@@ -3113,10 +3113,10 @@ namespace Sdk_Inner_Rep
 
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TIMEOUT)
                 {
-                    // On TIMEOUT and on ERRO the list is emptied. Positions set earlier with
-                    // DefinePosicaoLeituraListaBio become invalid.
+                    // On TIMEOUT and on ERRO the list is emptied and ERRO returned. Positions set
+                    // earlier with DefinePosicaoLeituraListaBio become invalid.
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.PROCESSO_INATIVO;
 
                 }
@@ -3174,7 +3174,7 @@ namespace Sdk_Inner_Rep
                     countTempo = countTempo + 5;
                 }
 
-                if (countTempo >= Sdk_Inner_Rep.InnerRepSdk.TEMPO_ESPERA_ERRO)
+                if (countTempo >= 10000)
                 {
                     _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
                 }
@@ -3334,7 +3334,7 @@ namespace Sdk_Inner_Rep
 
                 }
 
-                if (countTempo >= Sdk_Inner_Rep.InnerRepSdk.TEMPO_ESPERA_ERRO)
+                if (countTempo >= 15000)
                 {
                     _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
                 }

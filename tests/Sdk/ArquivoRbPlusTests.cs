@@ -34,7 +34,7 @@ public sealed class ArquivoRbPlusTests : IDisposable
 
         var destino = new InnerRepPlusSDK();
         Assert.Equal(0, destino.ImportarArquivoRB1(Serie, Arquivo(nome), tipo));
-        Assert.Equal(("Padaria Boa Massa Ltda", "Matriz Centro", "Sim", "11222333000181", "", "012345678901"),
+        Assert.Equal(("Padaria Boa Massa Ltda", "Matriz Centro", "1", "11222333000181", "", "012345678901"),
             (destino.LerRazaoSocial(), destino.LerLocal(), destino.LerIdentificador(), destino.LerCNPJ(), destino.LerCPF(), destino.LerCEI()));
     }
 
@@ -182,5 +182,11 @@ public sealed class ArquivoRbPlusTests : IDisposable
         var destino = new InnerRepPlusSDK();
         Assert.Equal((int)InnerRepPlusSDK.ResultadoImportacaoArquivoRB1.ARQUIVO_TEMPLATES_INCOMPATIVEL, destino.ImportarArquivoRB1(Serie, Arquivo(nome), tipoImportacao));
         Assert.Equal(0, destino.LerQtdeTemplatesRB1());
+    }
+
+    [Fact]
+    public void Import_of_a_missing_template_file_returns_1()
+    {
+        Assert.Equal((int)InnerRepPlusSDK.ResultadoImportacaoArquivoRB1.ERRO_GERACAO, new InnerRepPlusSDK().ImportarArquivoRB1(Serie, Arquivo("BASE_IMPORTA_BIO_C1_1_REP"), 13));
     }
 }

@@ -28,7 +28,7 @@ public sealed class ArquivoRbV5Tests : IDisposable
 
         var destino = new InnerRepPlus_V5();
         Assert.Equal(0, destino.ImportarArquivoRB2(Serie, Arquivo("EMPREGADOR"), (int)InnerRepPlus_V5.TipoArquivoRB2.TIPO_EMPREGADOR_EXPORTACAO));
-        Assert.Equal(("Mercado Sao Jose", "Loja Sul", "Não", "", "52998224725", "000000000000"),
+        Assert.Equal(("Mercado Sao Jose", "Loja Sul", "2", "", "52998224725", "000000000000"),
             (destino.LerRazaoSocial(), destino.LerLocal(), destino.LerIdentificador(), destino.LerCNPJ(), destino.LerCPFEmpregador(), destino.LerCEI()));
     }
 

@@ -29,6 +29,7 @@ public class ConexaoSdkTests
     {
         var sdk = new InnerRepPlusSDK();
         Assert.Equal((int)InnerRepPlusSDK.ParametrosComunicacao.ERRO_IP, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.300", Chave));
+        Assert.Equal((int)InnerRepPlusSDK.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL, sdk.DefinirParametrosComunicacao("1114447773A", "127.0.0.1", Chave));
         Assert.Equal(0, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.1", Chave, 0));
         Assert.Equal(0, sdk.DefinirPortaComunicacao(3001));
         Assert.Equal(0, sdk.DefinirModeloRede((int)InnerRepPlusSDK.ModeloRede.REDE_LOCAL));
@@ -43,6 +44,7 @@ public class ConexaoSdkTests
     {
         var sdk = new InnerRepPlus_V5();
         Assert.Equal((int)InnerRepPlus_V5.ParametrosComunicacao.ERRO_IP, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.300", Chave));
+        Assert.Equal((int)InnerRepPlus_V5.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL, sdk.DefinirParametrosComunicacao("1114447773A", "127.0.0.1", Chave));
         Assert.Equal(0, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.1", Chave, 0));
         Assert.Equal(0, sdk.DefinirPortaComunicacao(3002));
         Assert.Equal(0, sdk.DefinirModeloRede((int)InnerRepPlus_V5.ModeloRede.REDE_LOCAL));
@@ -57,6 +59,7 @@ public class ConexaoSdkTests
     {
         var sdk = new InnerRepPlus_V6();
         Assert.Equal((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_IP, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.300", Chave));
+        Assert.Equal((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL, sdk.DefinirParametrosComunicacao("1114447773A", "127.0.0.1", Chave));
         Assert.Equal(0, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.1", Chave, 0));
         Assert.Equal(0, sdk.DefinirPortaComunicacao(3003));
         Assert.Equal(0, sdk.DefinirModeloRede((int)InnerRepPlus_V6.ModeloRede.REDE_LOCAL));

@@ -85,6 +85,8 @@ public class ConfiguracoesTests
         Assert.Equal("Não", (string)leitor.LerHostHabilitado());
 
         Assert.Equal(0, (int)rep.DefinirConfiguracoesAvancadasComDNS(false, "10.1.0.20", 3002, "255.255.0.0", "10.1.0.1", 20, 60, true, "ponto.empresa", "10.1.0.53", "REP1"));
+        // A refused DNS leaves the accepted host name and DNS in place.
+        Assert.Equal(7, (int)rep.DefinirConfiguracoesAvancadasComDNS(false, "10.1.0.20", 3002, "255.255.0.0", "10.1.0.1", 20, 60, true, "outro.host", "dns", "REP1"));
         Assert.Equal(0, (int)rep.EnviarConfiguracoesAvancadas());
 
         leitor = Novo(classe, porta);
