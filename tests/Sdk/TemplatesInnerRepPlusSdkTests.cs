@@ -1,3 +1,5 @@
+using System.Reflection;
+using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
 using Tamanho = Sdk_Inner_Rep.InnerRepPlusSDK.TamanhoTemplateString;
@@ -81,5 +83,16 @@ public class TemplatesInnerRepPlusSdkTests
         Assert.Equal(0, sdk.IncluirEmpregadoListaBioLM("12345678901", Template('A', Tamanho.LM)));
         Assert.Equal(InnerRepPlusSDK.ResultadoComunicacao.TEMPLATE_INCOMPATIVEL, sdk.EnviarListaBioEmpregados());
         Assert.Equal(0, sdk.LerQtdeListaBio());
+    }
+
+    [Fact]
+    public void ATimedOutTemplateProcessIsAnError()
+    {
+        // No public call makes the clock time out, so the timeout is handed to the SDK's handler as the manager would raise it.
+        var sdk = new InnerRepPlusSDK();
+        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(InnerRepPlusSDK).GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
+            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = EnumEstadoResultadoFinalProcesso.TratamentoTimeOut }]);
+        Assert.Equal(InnerRepPlusSDK.ResultadoComunicacao.ERRO, (int)typeof(InnerRepPlusSDK).GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!);
     }
 }

@@ -1,3 +1,5 @@
+using System.Reflection;
+using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
 
@@ -82,5 +84,16 @@ public class TemplatesInnerRepSdkTests
         Assert.Equal(0, sdk.IncluiUsuarioListaBio("1", Template('A', InnerRepSdk.TamanhoTemplateString.FIM2030), Template('B', InnerRepSdk.TamanhoTemplateString.FIM2030)));
         Assert.Equal(InnerRepSdk.ResultadoComunicacao.ERRO, Bio(sdk, InnerRepSdk.TipoProcessoBio.SEM_PROCESSO));
         Assert.Equal(0, sdk.LeituraTamanhoListaBio());
+    }
+
+    [Fact]
+    public void ATimedOutTemplateProcessIsAnError()
+    {
+        // No public call makes the clock time out, so the timeout is handed to the SDK's handler as the manager would raise it.
+        var sdk = new InnerRepSdk();
+        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(InnerRepSdk).GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
+            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = EnumEstadoResultadoFinalProcesso.TIMEOUT }]);
+        Assert.Equal(InnerRepSdk.ResultadoComunicacao.ERRO, (int)typeof(InnerRepSdk).GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!);
     }
 }
