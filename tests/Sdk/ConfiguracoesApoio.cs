@@ -1,3 +1,5 @@
+using System.Reflection;
+using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
 
@@ -36,6 +38,16 @@ internal static class ConfiguracoesApoio
             Assert.Equal(0, (int)sdk.DefinirPortaComunicacao(porta));
         }
         return sdk;
+    }
+
+    // No public call makes the clock stand-in fail or time out, so the final state is handed to the SDK's template
+    // handler as the manager would raise it; gives the result the call would then return.
+    public static int ResultadoDoProcessoDeTemplates(object sdk, EnumEstadoResultadoFinalProcesso estado)
+    {
+        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
+        sdk.GetType().GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
+            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = estado }]);
+        return (int)sdk.GetType().GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!;
     }
 
     // The daylight-saving text the getters give (the SDK's format, with this culture's separators).

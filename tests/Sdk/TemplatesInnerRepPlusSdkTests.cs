@@ -1,7 +1,7 @@
-using System.Reflection;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
+using static Dalvenia.Tests.Sdk.ConfiguracoesApoio;
 using Tamanho = Sdk_Inner_Rep.InnerRepPlusSDK.TamanhoTemplateString;
 using Inclusao = Sdk_Inner_Rep.InnerRepPlusSDK.InclusaoUsuarioListaBio;
 
@@ -88,11 +88,6 @@ public class TemplatesInnerRepPlusSdkTests
     [Fact]
     public void ATimedOutTemplateProcessIsAnError()
     {
-        // No public call makes the clock time out, so the timeout is handed to the SDK's handler as the manager would raise it.
-        var sdk = new InnerRepPlusSDK();
-        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
-        typeof(InnerRepPlusSDK).GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
-            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = EnumEstadoResultadoFinalProcesso.TratamentoTimeOut }]);
-        Assert.Equal(InnerRepPlusSDK.ResultadoComunicacao.ERRO, (int)typeof(InnerRepPlusSDK).GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!);
+        Assert.Equal(InnerRepPlusSDK.ResultadoComunicacao.ERRO, ResultadoDoProcessoDeTemplates(new InnerRepPlusSDK(), EnumEstadoResultadoFinalProcesso.TratamentoTimeOut));
     }
 }

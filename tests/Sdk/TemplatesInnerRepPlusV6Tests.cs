@@ -1,7 +1,7 @@
-using System.Reflection;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
+using static Dalvenia.Tests.Sdk.ConfiguracoesApoio;
 using Tamanho = Sdk_Inner_Rep.InnerRepPlus_V6.TamanhoTemplateString;
 using Inclusao = Sdk_Inner_Rep.InnerRepPlus_V6.InclusaoUsuarioListaBio;
 
@@ -88,11 +88,6 @@ public class TemplatesInnerRepPlusV6Tests
     [Fact]
     public void AFailedTemplateProcessIsAnError()
     {
-        // No public call makes the clock fail, so the failure is handed to the SDK's handler as the manager would raise it.
-        var sdk = new InnerRepPlus_V6();
-        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
-        typeof(InnerRepPlus_V6).GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
-            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = EnumEstadoResultadoFinalProcesso.Falha }]);
-        Assert.Equal(InnerRepPlus_V6.ResultadoComunicacao.ERRO, (int)typeof(InnerRepPlus_V6).GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!);
+        Assert.Equal(InnerRepPlus_V6.ResultadoComunicacao.ERRO, ResultadoDoProcessoDeTemplates(new InnerRepPlus_V6(), EnumEstadoResultadoFinalProcesso.Falha));
     }
 }

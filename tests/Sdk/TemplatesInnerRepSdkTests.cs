@@ -1,7 +1,7 @@
-using System.Reflection;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using Sdk_Inner_Rep;
 using Xunit;
+using static Dalvenia.Tests.Sdk.ConfiguracoesApoio;
 
 namespace Dalvenia.Tests.Sdk;
 
@@ -89,11 +89,6 @@ public class TemplatesInnerRepSdkTests
     [Fact]
     public void ATimedOutTemplateProcessIsAnError()
     {
-        // No public call makes the clock time out, so the timeout is handed to the SDK's handler as the manager would raise it.
-        var sdk = new InnerRepSdk();
-        const BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
-        typeof(InnerRepSdk).GetMethod("gerenciadorTemplate_OnNotificarParaUsuario", privado)!
-            .Invoke(sdk, [null, new NotificarParaUsuarioEventArgs { EstadoResultadoProcesso = EnumEstadoResultadoFinalProcesso.TIMEOUT }]);
-        Assert.Equal(InnerRepSdk.ResultadoComunicacao.ERRO, (int)typeof(InnerRepSdk).GetField("_resultadoComunicacao", privado)!.GetValue(sdk)!);
+        Assert.Equal(InnerRepSdk.ResultadoComunicacao.ERRO, ResultadoDoProcessoDeTemplates(new InnerRepSdk(), EnumEstadoResultadoFinalProcesso.TIMEOUT));
     }
 }
