@@ -72,7 +72,7 @@ public class BrimenoBridgeOptions
     public string ComDiagnosticsOutputDir { get; set; } = ".\\scripts\\reports";
 
     /// <summary>
-    /// Catálogo de equipamentos (M010) para montar payload canônico no Gateway.
+    /// Catálogo de equipamentos para montar payload canônico no Gateway.
     /// </summary>
     public string? CatalogEquipmentId { get; set; }
     public string? CatalogEquipmentNome { get; set; }

@@ -405,8 +405,8 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
                 if (TryInvokeAndRecord(comInstance, solicitName, [nsr], invocationRecords, out var requestResult, out _)
                     && TryConvertToInt(
                         requestResult,
-                        out var maybeInvoked)
-                    && maybeInvoked >= 0)
+                        out var requestCode)
+                    && requestCode >= 0)
                 {
                     anyNsrRequestSucceeded = true;
                 }
@@ -632,11 +632,10 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
             }
         }
 
-        var value = ((bytes[0] << 24) |
-                     (bytes[1] << 16) |
-                     (bytes[2] << 8) |
-                     bytes[3]);
-        return value;
+        return (bytes[0] << 24) |
+               (bytes[1] << 16) |
+               (bytes[2] << 8) |
+               bytes[3];
     }
 
     /// <summary>
@@ -717,10 +716,10 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
         string methodName,
         List<ComInvocationRecord> invocationRecords)
     {
-        var fallback = TryInvokeInt(comInstance, methodName, invocationRecords);
-        if (fallback.HasValue)
+        var withoutArguments = TryInvokeInt(comInstance, methodName, invocationRecords);
+        if (withoutArguments.HasValue)
         {
-            return fallback;
+            return withoutArguments;
         }
 
         var variants = BuildArgumentVariants();
@@ -1074,11 +1073,11 @@ public class BrimenoComMarkSource : IBrimenoMarkSource
         var tipo = normalized[9];
         // Column 9 is the record type; only '3' and '5' continue, so every other record type in
         // the same text output yields no mark.
-        var isClockInAndClassified = tipo is '3' or '5';
+        var isClockInOrClassified = tipo is '3' or '5';
 
         // Keep only marcacoes efetuadas (tipo 3) and marcacoes classificadas (tipo 5).
         // Ignore tombadas incorretas (4) and any other non-clock-in types.
-        if (!isClockInAndClassified)
+        if (!isClockInOrClassified)
         {
             return false;
         }
