@@ -490,8 +490,8 @@ namespace Sdk_Inner_Rep
         /// Both start at 3, the StatusImpressora.INDEFINIDO value. SolicitarStatusPapel resets both
         /// to that value before each request.
         /// </summary>
-        private int _statusImpressora1 = 3;
-        private int _statusImpressora2 = 3;
+        private int _statusImpressora1 = (int)StatusImpressora.INDEFINIDO;
+        private int _statusImpressora2 = (int)StatusImpressora.INDEFINIDO;
 
         /// <summary>
         /// The single result slot for every request. Each Enviar* or Solicitar* method sets it to
@@ -652,7 +652,7 @@ namespace Sdk_Inner_Rep
         /// <summary>
         /// Starts as TipoBiometria.DESCONHECIDO.
         /// </summary>
-        private int _tipoBiometria = 255;
+        private int _tipoBiometria = TipoBiometria.DESCONHECIDO;
         #endregion
 
         #region Construtor
@@ -686,8 +686,8 @@ namespace Sdk_Inner_Rep
             _empregador.isCnpj = true;
             _modeloBio= 0;
             _indiceResultadoBio = 0;
-            _statusImpressora1 = 3;
-            _statusImpressora2 = 3;
+            _statusImpressora1 = (int)StatusImpressora.INDEFINIDO;
+            _statusImpressora2 = (int)StatusImpressora.INDEFINIDO;
             _menorDataLida = "9912312359";
             _maiorDataLida = "0101010101";
             _maiorDataLidaHeader = "0101010000";
@@ -836,7 +836,7 @@ namespace Sdk_Inner_Rep
             // ValidaCPF refuses an 11-character value that still holds a non-digit.
             if (!ValidaCPF(cpfResponsavel)) return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL);
 
-            return 0;
+            return ((int)InnerRepPlus_V6.ParametrosComunicacao.SUCESSO);
 
         }
 
@@ -851,7 +851,7 @@ namespace Sdk_Inner_Rep
             if (chaveComunicacao.Length != TAMANHO_CHAVE_COMUNICACAO) return (int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CHAVE_COMUNICACAO;
             if (!ValidaCPF(cpfResponsavel)) return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CPF_RESPONSAVEL);
 
-            return 0;
+            return ((int)InnerRepPlus_V6.ParametrosComunicacao.SUCESSO);
 
 
         }
@@ -913,7 +913,7 @@ namespace Sdk_Inner_Rep
                 // holds a value.
                 _empregador.RazaoSocial = razaoSocial.Trim();
                 _empregador.Cei = cei.Trim().PadLeft(12, '0');
-                if (tipoIdentificador == (int)TipoEmpregador.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregador.EMPREGADOR_CNPJ)
                 {
                     _empregador.Cnpj = cnpj_cpf.Trim().PadLeft(14, '0');
                     _empregador.isCnpj = true;
@@ -1014,11 +1014,9 @@ namespace Sdk_Inner_Rep
             bool resultado = true;
 
 
-            char c;
             int val;
-            foreach (char s in texto)
+            foreach (char c in texto)
             {
-                c = s;
                 // ConvertToUtf32 throws ArgumentException for a lone surrogate, so any character
                 // outside the Basic Multilingual Plane makes this method throw instead of
                 // returning false. Callers that validate inside a try report it as a conversion
@@ -1368,7 +1366,7 @@ namespace Sdk_Inner_Rep
         {
             int pos = 0, intTeste = 0;
             UInt64 int64Teste = 0;
-            bool igual = false;
+            bool conversao = false;
 
             try
             {
@@ -1398,8 +1396,8 @@ namespace Sdk_Inner_Rep
                 // employees. "123" and "00000000123" both become "000000000123", so they count as
                 // the same CPF.
                 stringTeste = cpf.Trim().PadLeft(11, '0');
-                igual = UInt64.TryParse(stringTeste, out int64Teste);
-                if (stringTeste.Length > 11 || !igual)
+                conversao = UInt64.TryParse(stringTeste, out int64Teste);
+                if (stringTeste.Length > 11 || !conversao)
                 {
                     return ((int)InclusaoFuncionario.ERRO_CPF);
                 }
@@ -1411,12 +1409,12 @@ namespace Sdk_Inner_Rep
                 }
 
                 stringTeste = senha.Trim();
-                igual = Int32.TryParse(stringTeste, out intTeste);
+                conversao = Int32.TryParse(stringTeste, out intTeste);
                 // An empty password is allowed. Otherwise it must be exactly 4 characters that
                 // parse as an Int32.
                 if (stringTeste != string.Empty)
                 {
-                    if (stringTeste.Length != 4 || !igual)
+                    if (stringTeste.Length != 4 || !conversao)
                     {
                         return ((int)InclusaoFuncionario.ERRO_SENHA);
                     }
@@ -1492,9 +1490,9 @@ namespace Sdk_Inner_Rep
             string stringTeste = cpf.Trim().PadLeft(11, '0');
 
             UInt64 int64Teste = 0;
-            bool igual = UInt64.TryParse(stringTeste, out int64Teste);
+            bool conversao = UInt64.TryParse(stringTeste, out int64Teste);
 
-            if (stringTeste.Length > 11 || !igual)
+            if (stringTeste.Length > 11 || !conversao)
             {
                 return ((int)InclusaoFuncionario.ERRO_CPF);
             }
@@ -1556,27 +1554,27 @@ namespace Sdk_Inner_Rep
         private int ValidaParametrosInnerRepSenhas(ref string senhaComunic, ref string senhaRelogio, ref string senhaBio)
         {
             UInt64 intTeste = 0;
-            bool senha = false;
+            bool conversao = false;
 
             try
             {
                 string stringTeste = senhaComunic.Trim();
-                senha = UInt64.TryParse(stringTeste, out intTeste);
-                if (stringTeste.Length != 6 || !senha)
+                conversao = UInt64.TryParse(stringTeste, out intTeste);
+                if (stringTeste.Length != 6 || !conversao)
                 {
                     return ((int)ConfigInnerRep.ERRO_SENHA_COMUNIC);
                 }
 
                 stringTeste = senhaRelogio.Trim();
-                senha = UInt64.TryParse(stringTeste, out intTeste);
-                if (stringTeste.Length != 6 || !senha)
+                conversao = UInt64.TryParse(stringTeste, out intTeste);
+                if (stringTeste.Length != 6 || !conversao)
                 {
                     return ((int)ConfigInnerRep.ERRO_SENHA_PENDRIVE);
                 }
 
                 stringTeste = senhaBio.Trim();
-                senha = UInt64.TryParse(stringTeste, out intTeste);
-                if (stringTeste.Length != 6 || !senha)
+                conversao = UInt64.TryParse(stringTeste, out intTeste);
+                if (stringTeste.Length != 6 || !conversao)
                 {
                     return ((int)ConfigInnerRep.ERRO_SENHA_BIO);
                 }
@@ -2078,7 +2076,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2200,7 +2198,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2264,7 +2262,7 @@ namespace Sdk_Inner_Rep
             // Outside the try, so it also runs after an exception.
             geraSolicitacaoConfigEmpregadosREPRepPlusAvancado.EncerrarConexao();
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2287,17 +2285,17 @@ namespace Sdk_Inner_Rep
             //Tratamento na lista, para o equipamento entender
             _listaFuncionarios.Sort((emp1, emp2) => emp1.Cpf.CompareTo(emp2.Cpf));
 
-            GerenciadorConfigEmpregadosExclusaoRepPlus geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus =
+            GerenciadorConfigEmpregadosExclusaoRepPlus geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus =
                 GerenciadorConfigEmpregadosExclusaoRepPlus.getInstance(newRepBase, _listaFuncionarios);
-            geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus.OnNotificarEmpregadosExclusaoParaSdk += new EventHandler<NotificarExclusaoEmpregadosEventArgs>(configGerais_OnNotificarParaUsuarioExclusao);
+            geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus.OnNotificarEmpregadosExclusaoParaSdk += new EventHandler<NotificarExclusaoEmpregadosEventArgs>(configGerais_OnNotificarParaUsuarioExclusao);
 
-            geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
-            geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus.ChamadaSDK = true;
-            geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus.EquipamentoV5 = true;
+            geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
+            geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus.ChamadaSDK = true;
+            geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus.EquipamentoV5 = true;
             try
             {
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
-                geraSolicitacaoConfigEmpregadosInclusaoREPRepPlus.IniciarProcesso();
+                geraSolicitacaoConfigEmpregadosExclusaoREPRepPlus.IniciarProcesso();
 
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                     Thread.Sleep(5);
@@ -2307,7 +2305,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2602,7 +2600,7 @@ namespace Sdk_Inner_Rep
             // Resets the module type to DESCONHECIDO. The next Incluir*ListaBio call with
             // templates sets it again.
             _listaBio.Clear();
-            _tipoBiometria = 255;
+            _tipoBiometria = TipoBiometria.DESCONHECIDO;
         }
         /// <summary>
         /// Inclui funcionário e template em uma lista de usuários biometricos a ser enviada para o equipamento.
@@ -2772,23 +2770,23 @@ namespace Sdk_Inner_Rep
             // dropped. "000012345678" comes back as "00012345678", and an 11-digit value comes
             // back unchanged. With TEMPLATES_RB3 or MANUTENCAO_TEMPLATES and an empty or shorter
             // list, the indexing throws ArgumentOutOfRangeException.
-            string pis = "";
+            string cpf = "";
             if (_tipoComando == (int)TipoComunicacao.TEMPLATES_RB3 || _tipoComando == (int)TipoComunicacao.MANUTENCAO_TEMPLATES)
             {
-                pis = _listaBio[_indiceResultadoBio].Cpf.ToString();
+                cpf = _listaBio[_indiceResultadoBio].Cpf.ToString();
             }
             if (_tipoComando == (int)TipoComunicacao.FUNCIONARIO_RB3 || _tipoComando == (int)TipoComunicacao.SOLICITAR_FUNCIONARIOS)
             {
-                pis = _cpfFuncionario;
+                cpf = _cpfFuncionario;
             }
             if (_tipoComando == (int)TipoComunicacao.ENVIO_INCLUSAO || _tipoComando == (int)TipoComunicacao.ENVIO_EXCLUSAO)
             {
-                pis = _cpfFuncionarioCarregado;
+                cpf = _cpfFuncionarioCarregado;
             }
 
-            if (pis.Equals("")) return "";
-            pis = pis.PadLeft(12, '0');
-            return pis.Substring(1, 11);
+            if (cpf.Equals("")) return "";
+            cpf = cpf.PadLeft(12, '0');
+            return cpf.Substring(1, 11);
         }
 
         /// <summary>
@@ -2879,7 +2877,7 @@ namespace Sdk_Inner_Rep
             // reset to AGUARDANDO before the process starts.
             if (SolicitarInformacoesRep() != (int)ResultadoComunicacaoEnum.SUCESSO)
             {
-                return (int)ResultadoComunicacao.ERRO;
+                return ResultadoComunicacao.ERRO;
             }
 
             // Only LM uses the Sagem manager. LFD, LC and DESCONHECIDO share the other one.
@@ -3005,7 +3003,7 @@ namespace Sdk_Inner_Rep
             if (SolicitarInformacoesRep() == (int)ResultadoComunicacaoEnum.SUCESSO)
                 return GerenciamentoBio((int)TipoProcessoBio.RECEBER_TEMPLATES_USUARIO_BIO);
             else
-                return (int)ResultadoComunicacao.ERRO;
+                return ResultadoComunicacao.ERRO;
         }
 
         /// <summary>
@@ -3192,9 +3190,7 @@ namespace Sdk_Inner_Rep
             _portaServidor = portaServidor;
             _tempoespera = tempoEspera;
 
-            int result = ((int)InnerRepPlus_V6.ConfigInnerRep.SUCESSO);
-
-            return result;
+            return ((int)InnerRepPlus_V6.ConfigInnerRep.SUCESSO);
         }
 
         /// <summary>
@@ -3228,7 +3224,7 @@ namespace Sdk_Inner_Rep
                 _statusFuncionario = Int32.Parse(_arrResultadoExclusao[index, 0]);
             }
 
-            return 0;
+            return ((int)ErrosResultadoBio.SUCESSO);
         }
 
         /// <summary>
@@ -3282,7 +3278,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3356,7 +3352,7 @@ namespace Sdk_Inner_Rep
             _cartaoFuncionarioProx = _arrFuncionariosSolicitados[index, 6];
             _tecladoFuncionario = _arrFuncionariosSolicitados[index, 7];
             _duplaVerificacaoFuncionario = _arrFuncionariosSolicitados[index, 8];
-            return 0; //Sucesso
+            return ((int)ErrosResultadoBio.SUCESSO);
         }
 
         /// <summary>
@@ -3459,7 +3455,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3575,7 +3571,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4168,7 +4164,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4612,14 +4608,14 @@ namespace Sdk_Inner_Rep
             string gateway_ = gateway == null ? "" : gateway;
             // Null strings become empty. DNS and REP name may then be empty, but server IP, mask
             // and gateway may not.
-            string dns_ = hostDNS == null ? "": hostDNS;
-            string dns__ = DNS == null ? "" : DNS;
+            string hostDNS_ = hostDNS == null ? "": hostDNS;
+            string DNS_ = DNS == null ? "" : DNS;
             string nomeREP_ = nomeRep == null ? "" : nomeRep;
 
             // hostDNS is not validated; only DNS and the REP name are.
             validaParametrosClient = ValidaParametrosInnerRepClientDNS(
                 ref repClient, ref portaVariavel, ref iPServidor, ref portaServidor,
-                ref mask_, ref gateway_, ref intervaloConexao, ref tempoespera, ref dns__, ref nomeREP_);
+                ref mask_, ref gateway_, ref intervaloConexao, ref tempoespera, ref DNS_, ref nomeREP_);
 
             if (validaParametrosClient == 0)
             {
@@ -4633,8 +4629,8 @@ namespace Sdk_Inner_Rep
                 _tempoespera = tempoespera;
                 //Os dados de DNS e nome do REP são guardados só quando a validação passa
                 _HostHabilitado = HostHabilitado;
-                _hostDNS = dns_;
-                _DNS = dns__;
+                _hostDNS = hostDNS_;
+                _DNS = DNS_;
                 _nomeRep = nomeREP_;
             }
 
@@ -4675,12 +4671,12 @@ namespace Sdk_Inner_Rep
                     if (!ValidaCaracteresInvalidos(_nomeRep.Trim(), false))
                         return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CARACTER_INVALIDO_NOME_REP);
 
-                    char[] arrCharHostDns = _nomeRep.Trim().ToCharArray();
+                    char[] arrCharNomeRep = _nomeRep.Trim().ToCharArray();
                     bool validou = true;
                     int oRes;
 
                     // validou stays true only while every character parses as a digit.
-                    foreach (char letra in arrCharHostDns)
+                    foreach (char letra in arrCharNomeRep)
                     {
                         if (validou)
                             validou = Int32.TryParse(letra.ToString(), out oRes);
@@ -5317,9 +5313,7 @@ namespace Sdk_Inner_Rep
             // check, and values above 2147483 overflow the int.
             _tempoEsperaConexao = tempoEspera * 1000;
 
-            int result = ((int)InnerRepPlus_V6.ConfigInnerRep.SUCESSO);
-
-            return result;
+            return ((int)InnerRepPlus_V6.ConfigInnerRep.SUCESSO);
         }
 
         /// <summary>
