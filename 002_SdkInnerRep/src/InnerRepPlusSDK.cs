@@ -958,8 +958,7 @@ namespace Sdk_Inner_Rep
         {
             // Same validation and storage as the overload with the ping flag, without touching
             // that flag.
-            int retorno = DefinirParametros(cpfResponsavel, ipAddress, chaveComunicacao);
-            return retorno;
+            return DefinirParametros(cpfResponsavel, ipAddress, chaveComunicacao);
         }
         private int DefinirParametros(string cpfResponsavel, string ipAddress, string chaveComunicacao)
         {
@@ -1245,7 +1244,7 @@ namespace Sdk_Inner_Rep
 
                 // Only the chosen identifier is kept: a CNPJ is padded to 14 digits and the CPF
                 // cleared, otherwise the CPF is padded to 11 digits and the CNPJ cleared.
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     _empregador.Cnpj = cnpj_cpf.Trim().PadLeft(14, '0');
                     _empregador.isCnpj = true;
@@ -1311,7 +1310,7 @@ namespace Sdk_Inner_Rep
 
                 // Any tipoIdentificador other than 1 or 2 yields ERRO_TIPO_IDENTIFICADOR, but only
                 // after the name and CEI checks have passed.
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     // A short CNPJ is padded before the check digits are tested, e.g. 12345
                     // becomes 00000000012345; more than 14 digits stays too long and fails.
@@ -1321,7 +1320,7 @@ namespace Sdk_Inner_Rep
                     if (stringTeste.Length > 14 || !isInt64 || !ValidaCNPJ(stringTeste))
                         return (int)CadastroEmpregador.ERRO_CNPJ_CPF;
                 }
-                else if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CPF)
+                else if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CPF)
                 {
                     // The CPF is not padded before validation and ulong parsing rejects dots and
                     // hyphens, so it must be given as 11 plain digits to satisfy ValidaCPF.
@@ -1491,7 +1490,7 @@ namespace Sdk_Inner_Rep
         public int GerarArquivoRB2(string numSerie, string caminho, int tipoArquivo)
         {
             // Starts as ERRO_GERACAO and becomes SUCESSO only when GerarDados reports true.
-            int erro = (int)ArquivoRB1.ERRO_GERACAO;
+            int erro = ArquivoRB1.ERRO_GERACAO;
             string caminhocompleto = "";
             string separador = "";
 
@@ -1549,7 +1548,7 @@ namespace Sdk_Inner_Rep
                     criptobi = new CriptoBI(true, _listaBio);
                     caminhocompleto = caminho + @"\BIOMETRIAS_LFD_{0}" + separador + numSerie + ".RB2";
                     if (_listaBio.FindAll(delegate(UsuarioBio lista) { return lista.Template1.Length == (int)TamanhoTemplateString.CAMA; }).Count > 0)
-                        return 2;
+                        return (int)ResultadoGeracaoArquivoRB1.TEMPLATE_INCOMPATIVEL;
                     break;
 
                 // Exporta Templates DELTA 2030 MARCA3_S600
@@ -1559,7 +1558,7 @@ namespace Sdk_Inner_Rep
                     criptobi = new CriptoBI(true, _listaBio);
                     caminhocompleto = caminho + @"\BIOMETRIAS_LC_{0}" + separador + numSerie + ".RB2";
                     if (_listaBio.FindAll(delegate(UsuarioBio lista) { return lista.Template1.Length == (int)TamanhoTemplateString.FIM2030 || (!lista.Template2.Equals("") && lista.Template2.Length == (int)TamanhoTemplateString.FIM2030); }).Count > 0)
-                        return 2;
+                        return (int)ResultadoGeracaoArquivoRB1.TEMPLATE_INCOMPATIVEL;
                     break;
 
                 // Exporta Templates MARCA4_S1500
@@ -1588,7 +1587,7 @@ namespace Sdk_Inner_Rep
             ret = criptobi.GerarDados("", caminhocompleto);
 
             if (ret)
-                erro = (int)ArquivoRB1.SUCESSO;
+                erro = ArquivoRB1.SUCESSO;
             return erro;
         }
         /***********************************************************
@@ -1603,7 +1602,7 @@ namespace Sdk_Inner_Rep
         {
             // Same flow as GerarArquivoRB2 with RB1 names and types; a type outside the cases
             // below leaves criptobi null and returns ERRO_GERACAO.
-            int erro = (int)ArquivoRB1.ERRO_GERACAO;
+            int erro = ArquivoRB1.ERRO_GERACAO;
             string caminhocompleto = "";
             string separador = "";
 
@@ -1635,14 +1634,14 @@ namespace Sdk_Inner_Rep
                     // The first configuration version uses the shorter RepBio constructor without
                     // DNS, host or terminal fields, and its CriptoBI gets no biometric
                     // adjustments.
-                    RepBase repbase3 = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
+                    RepBase repbaseConfig = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
                                                 _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel);
 
-                    repbase3.mascaraRede = _mask;
-                    repbase3.Gateway = _gateway;
-                    repbase3.ipServidor = _ipServidor;
-                    repbase3.intervaloConexao = _intervaloConexao;
-                    criptobi = new CriptoBI(true, repbase3, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx);
+                    repbaseConfig.mascaraRede = _mask;
+                    repbaseConfig.Gateway = _gateway;
+                    repbaseConfig.ipServidor = _ipServidor;
+                    repbaseConfig.intervaloConexao = _intervaloConexao;
+                    criptobi = new CriptoBI(true, repbaseConfig, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_CONFIG_REP" + separador + numSerie + ".RB1";
                     break;
 
@@ -1650,29 +1649,29 @@ namespace Sdk_Inner_Rep
                 case TipoArquivoRB1.TIPO_CONFIGURACOES_REP_V3_EXPORTAR:
                     // Version 3 adds the DNS, host and terminal fields and the biometric
                     // adjustments.
-                    RepBase repbase2 = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
+                    RepBase repbaseConfigV3 = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
                                                 _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel,
                                                 _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal,
                                                 _tempoEsperaConexao);
-                    repbase2.mascaraRede = _mask;
-                    repbase2.Gateway = _gateway;
-                    repbase2.ipServidor = _ipServidor;
-                    repbase2.intervaloConexao = _intervaloConexao;
-                    criptobi = new CriptoBI(true, repbase2, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx, _ajusteBiometrico);
+                    repbaseConfigV3.mascaraRede = _mask;
+                    repbaseConfigV3.Gateway = _gateway;
+                    repbaseConfigV3.ipServidor = _ipServidor;
+                    repbaseConfigV3.intervaloConexao = _intervaloConexao;
+                    criptobi = new CriptoBI(true, repbaseConfigV3, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx, _ajusteBiometrico);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_CONFIG_2_REP" + separador + numSerie + ".RB1";
                     break;
 
                 case TipoArquivoRB1.TIPO_CONFIGURACOES_REP_V4_EXPORTAR:
                     // Version 4 carries everything version 3 does plus the special barcode tables.
-                    RepBase repbase4 = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
+                    RepBase repbaseConfigV4 = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio,
                                                 _senhaComunic, _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel,
                                                 _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal,
                                                 _tempoEsperaConexao);
-                    repbase4.mascaraRede = _mask;
-                    repbase4.Gateway = _gateway;
-                    repbase4.ipServidor = _ipServidor;
-                    repbase4.intervaloConexao = _intervaloConexao;
-                    criptobi = new CriptoBI(true, repbase4, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx, _ajusteBiometrico, _CartaoEspecial);
+                    repbaseConfigV4.mascaraRede = _mask;
+                    repbaseConfigV4.Gateway = _gateway;
+                    repbaseConfigV4.ipServidor = _ipServidor;
+                    repbaseConfigV4.intervaloConexao = _intervaloConexao;
+                    criptobi = new CriptoBI(true, repbaseConfigV4, _entRelogio, _entFormatoCartaoBarras, _entFormatoCartaoProx, _ajusteBiometrico, _CartaoEspecial);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_CONFIG_3_REP" + separador + numSerie + ".RB1";
                     break;
 
@@ -1684,7 +1683,7 @@ namespace Sdk_Inner_Rep
                     criptobi = new CriptoBI(true, _listaBio);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_BIO_C1_{0}_REP" + separador + numSerie + ".RB1";
                     if (_listaBio.FindAll(delegate(UsuarioBio lista) { return lista.Template1.Length == (int)TamanhoTemplateString.FIM2030 || (!lista.Template2.Equals("") && lista.Template2.Length == (int)TamanhoTemplateString.FIM2030); }).Count > 0)
-                        return 2;
+                        return (int)ResultadoGeracaoArquivoRB1.TEMPLATE_INCOMPATIVEL;
                     break;
 
                 // Exporta Templates LC 2
@@ -1693,7 +1692,7 @@ namespace Sdk_Inner_Rep
                     criptobi = new CriptoBI(true, _listaBio);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_BIO_C2_{0}_REP" + separador + numSerie + ".RB1";
                     if (_listaBio.FindAll(delegate(UsuarioBio lista) { return lista.Template1.Length == (int)TamanhoTemplateString.FIM2030 || (!lista.Template2.Equals("") && lista.Template2.Length == (int)TamanhoTemplateString.FIM2030); }).Count > 0)
-                        return 2;
+                        return (int)ResultadoGeracaoArquivoRB1.TEMPLATE_INCOMPATIVEL;
                     break;
 
                 // Exporta Templates LM
@@ -1710,7 +1709,7 @@ namespace Sdk_Inner_Rep
                     criptobi = new CriptoBI(true, _listaBio);
                     caminhocompleto = caminho + @"\BASE_IMPORTA_BIO_N2_{0}_REP" + separador + numSerie + ".RB1";
                     if (_listaBio.FindAll(delegate(UsuarioBio lista) { return lista.Template1.Length == (int)TamanhoTemplateString.CAMA; }).Count > 0)
-                        return 2;
+                        return (int)ResultadoGeracaoArquivoRB1.TEMPLATE_INCOMPATIVEL;
                     break;
 
                 // Exporta Templates
@@ -1736,7 +1735,7 @@ namespace Sdk_Inner_Rep
             ret = criptobi.GerarDados(caminhocompleto, "");
 
             if (ret)
-                erro = (int)ArquivoRB1.SUCESSO;
+                erro = ArquivoRB1.SUCESSO;
             return erro;
         }
         /// <summary>
@@ -1779,7 +1778,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int ImportarArquivoRB1(string numSerie, string caminho, int tipoArquivo)
         {
-            int erro = (int)ArquivoRB1.ERRO_GERACAO;
+            int erro = ArquivoRB1.ERRO_GERACAO;
             bool ret = false;
             // The importer is created for the requested type before anything is read; its decoded
             // entities are copied into fields only after ImportarDados succeeds.
@@ -1808,7 +1807,7 @@ namespace Sdk_Inner_Rep
 
                 if (tipoArquivoImportado != tipoArquivo)
                 {
-                    return 5;
+                    return (int)ResultadoImportacaoArquivoRB1.ARQUIVO_TEMPLATES_INCOMPATIVEL;
                 }
             }
 
@@ -1837,12 +1836,12 @@ namespace Sdk_Inner_Rep
                         _RazaoSocial = criptobi.EntEmpregadorSDK.RazaoSocial;
 
                         if (!ValidaCaracteresInvalidos(_RazaoSocial, false))
-                            return 3;
+                            return (int)ResultadoImportacaoArquivoRB1.ERRO_CARACTER_INVALIDO_RAZAO_SOCIAL;
 
                         _Local = criptobi.EntEmpregadorSDK.Local;
 
                         if (!ValidaCaracteresInvalidos(_Local, false))
-                            return 4;
+                            return (int)ResultadoImportacaoArquivoRB1.ERRO_CARACTER_INVALIDO_LOCAL;
 
                         // _Identificador becomes 1 for a CNPJ and 2 for a CPF, as in the device-reply handler.
                         _Identificador = criptobi.EntEmpregadorSDK.isCnpj ? "1" : "2";
@@ -1942,7 +1941,7 @@ namespace Sdk_Inner_Rep
                 }
                 // SUCESSO is returned for every type ImportarDados accepted, including ones with
                 // no case above.
-                erro = (int)ArquivoRB1.SUCESSO;
+                erro = ArquivoRB1.SUCESSO;
             }
             return erro;
         }
@@ -2040,7 +2039,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int IncluirPisEmpregadoListaExclusao(string pis)
         {
-            int retorno = 0;
+            int retorno = (int)InclusaoEmpregado.SUCESSO;
 
             // Same PIS rule as inclusion: padded to 12 and it must parse as an unsigned number,
             // e.g. a 13-digit value stays 13 long and returns 2 (ERRO_PIS). No duplicate check is
@@ -2051,7 +2050,7 @@ namespace Sdk_Inner_Rep
             isInt64 = UInt64.TryParse(stringTeste, out intTeste);
 
             if (stringTeste.Length > 12 || !isInt64)
-                return 2;
+                return (int)InclusaoEmpregado.ERRO_PIS;
 
             // Only the PIS is set; the entry goes into the same list as inclusion entries, so
             // clear the list between preparing inclusions and exclusions.
@@ -2421,7 +2420,7 @@ namespace Sdk_Inner_Rep
 
                 stringTeste = formatoCartao.Trim();
 
-                if (stringTeste.Length != (int)TAMANHO_FORMATO_CARTAO)
+                if (stringTeste.Length != TAMANHO_FORMATO_CARTAO)
                     return (int)ConfigInnerRep.ERRO_FORMATO_CARTAO_BARRAS;
 
                 return (int)ConfigInnerRep.SUCESSO;
@@ -2499,7 +2498,7 @@ namespace Sdk_Inner_Rep
                 {
                     stringTeste = formatoCartao.Trim();
 
-                    if ((stringTeste.Length != (int)TAMANHO_FORMATO_CARTAO) && (!dicFormatoCartaoBarras.ContainsKey(formatoCartao)))
+                    if ((stringTeste.Length != TAMANHO_FORMATO_CARTAO) && (!dicFormatoCartaoBarras.ContainsKey(formatoCartao)))
                         return (int)ConfigInnerRep.ERRO_FORMATO_CARTAO_BARRAS;
                 }
 
@@ -2509,7 +2508,7 @@ namespace Sdk_Inner_Rep
                 {
                     stringTeste = formatoCartaoProx.Trim();
 
-                    if (stringTeste.Length != (int)TAMANHO_FORMATO_CARTAO)
+                    if (stringTeste.Length != TAMANHO_FORMATO_CARTAO)
                         return (int)ConfigInnerRep.ERRO_FORMATO_CARTAO_PROX;
                 }
 
@@ -2553,7 +2552,7 @@ namespace Sdk_Inner_Rep
                 {
                     string stringTeste = formatoCartao.Trim();
 
-                    if ((stringTeste.Length != (int)TAMANHO_FORMATO_CARTAO) && (!dicFormatoCartaoBarras.ContainsKey(formatoCartao)))
+                    if ((stringTeste.Length != TAMANHO_FORMATO_CARTAO) && (!dicFormatoCartaoBarras.ContainsKey(formatoCartao)))
                         return (int)ConfigInnerRep.ERRO_FORMATO_CARTAO_BARRAS;
                 }
 
@@ -2928,10 +2927,10 @@ namespace Sdk_Inner_Rep
 
                     // isInt32 stays true only while every character is a digit: 1234 returns error
                     // 10, while 12A4 is accepted.
-                    char[] tamanho = _nomeRep.Trim().ToCharArray();
+                    char[] caracteresNomeRep = _nomeRep.Trim().ToCharArray();
                     bool isInt32 = true;
                     int teste = 0;
-                    foreach (char c in tamanho)
+                    foreach (char c in caracteresNomeRep)
                     {
                         if (isInt32)
                         {
@@ -2962,8 +2961,7 @@ namespace Sdk_Inner_Rep
             _repClient = true;
             _portaServidor = portaServidor;
             _tempoespera = tempoEspera;
-            int retorno = 0;
-            return retorno;
+            return (int)ConfigInnerRep.SUCESSO;
         }
 
         /***********************************************************
@@ -2991,7 +2989,7 @@ namespace Sdk_Inner_Rep
                 _listaBio.Add(usuario);
                 // Every add overwrites _tipoBiometria, so after mixing LFD, LC and LM adds the
                 // last one's type remains.
-                _tipoBiometria = (int)TipoBiometria.LFD;
+                _tipoBiometria = TipoBiometria.LFD;
             }
 
             return retorno;            
@@ -3013,7 +3011,7 @@ namespace Sdk_Inner_Rep
                 usuario.Template2 = template2;
                 usuario.TipoTemplate = _modeloBio;
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LFD;
+                _tipoBiometria = TipoBiometria.LFD;
             }
             return retorno;
         }
@@ -3036,7 +3034,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
                 _listaBio.Add(usuario);
                 // Marks the list as LC.
-                _tipoBiometria = (int)TipoBiometria.LC;
+                _tipoBiometria = TipoBiometria.LC;
             }
 
             return retorno;            
@@ -3057,7 +3055,7 @@ namespace Sdk_Inner_Rep
                 usuario.Template2 = template2;
                 usuario.TipoTemplate = _modeloBio;
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LC;
+                _tipoBiometria = TipoBiometria.LC;
             }
             return retorno;
         }
@@ -3079,7 +3077,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
                 _listaBio.Add(usuario);
                 // Marks the list as LM.
-                _tipoBiometria = (int)TipoBiometria.LM;
+                _tipoBiometria = TipoBiometria.LM;
             }
 
             return retorno;
@@ -3100,7 +3098,7 @@ namespace Sdk_Inner_Rep
                 usuario.Template2 = template2;
                 usuario.TipoTemplate = _modeloBio;
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LM;
+                _tipoBiometria = TipoBiometria.LM;
             }
             return retorno;
         }
@@ -3273,7 +3271,7 @@ namespace Sdk_Inner_Rep
         {
             // Also resets the list's reader family to unknown, so the next add sets it again.
             _listaBio.Clear();
-            _tipoBiometria =(int) TipoBiometria.DESCONHECIDO;
+            _tipoBiometria = TipoBiometria.DESCONHECIDO;
         }
         /// <summary>
         /// Método que realiza a realiza a leitura da quantidade de usuários na lista de templates.
@@ -3775,7 +3773,7 @@ namespace Sdk_Inner_Rep
 
             // Whatever the outcome, the result is returned as is; after SUCESSO, LerQtdeEmpregados
             // and LerPosicaoEmpregado give access to the received rows.
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3821,7 +3819,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3871,7 +3869,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3919,7 +3917,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3962,7 +3960,7 @@ namespace Sdk_Inner_Rep
             }
             // Closes the connection once the wait ends.
             tarefas.EncerrarConexao();
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4002,14 +4000,14 @@ namespace Sdk_Inner_Rep
 
             // Second step: the daylight saving window; this resets the result, so the first step's
             // outcome is no longer visible.
-            TarefaAbstrata tarefas2 = GerenciadorConfigHorarioVeraoREPRepPlus.getInstance(repBase, _entRelogio);
-            tarefas2.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
-            tarefas2.ChamadaSDK = true;
+            TarefaAbstrata tarefasHorarioVerao = GerenciadorConfigHorarioVeraoREPRepPlus.getInstance(repBase, _entRelogio);
+            tarefasHorarioVerao.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
+            tarefasHorarioVerao.ChamadaSDK = true;
 
             try
             {
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.AGUARDANDO;
-                tarefas2.IniciarProcesso();
+                tarefasHorarioVerao.IniciarProcesso();
                 while (_resultadoComunicacao == InnerRepPlusSDK.ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
@@ -4021,14 +4019,14 @@ namespace Sdk_Inner_Rep
             }
 
             // Third step: passwords, using the factory overload with the extra true flag.
-            TarefaAbstrata tarefas4 = GerenciadorConfigSenhasREPRepPlus.getInstance(repBase, true);
-            tarefas4.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
-            tarefas4.ChamadaSDK = true;
+            TarefaAbstrata tarefasSenhas = GerenciadorConfigSenhasREPRepPlus.getInstance(repBase, true);
+            tarefasSenhas.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
+            tarefasSenhas.ChamadaSDK = true;
 
             try
             {
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.AGUARDANDO;
-                tarefas4.IniciarProcesso();
+                tarefasSenhas.IniciarProcesso();
                 while (_resultadoComunicacao == InnerRepPlusSDK.ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
@@ -4074,7 +4072,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4115,7 +4113,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4154,7 +4152,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = InnerRepPlusSDK.ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -4763,7 +4761,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public string LerIdentificador()
         {
-            // 1 or 2 after a device reply, Sim or Não after an import, 1 by default.
+            // 1 or 2 after a device reply or an import, 1 by default.
             return _Identificador;
         }
         /// <summary>
@@ -5128,7 +5126,7 @@ namespace Sdk_Inner_Rep
                 return InnerRepPlusSDK.ResultadoComunicacao.ERRO;
 
             // LM devices get the LM template manager; all other families share the other one.
-            if(_tipoBiometria == (int)TipoBiometria.LM)
+            if(_tipoBiometria == TipoBiometria.LM)
                 _gerenciadorTemplate = new GerenciadorTemplatesBioRepPlusSagem(_repBase, _modeloBio);
             else
                 _gerenciadorTemplate = new GerenciadorTemplatesBioRepPlus(_repBase, _modeloBio);
@@ -5494,20 +5492,20 @@ namespace Sdk_Inner_Rep
             {
                 case 0:
                     _modeloBiometrico = "Nitgen";
-                    _tipoBiometria = (int)TipoBiometria.LFD;
+                    _tipoBiometria = TipoBiometria.LFD;
                     break;
                 case 1:
-                    _tipoBiometria = (int)TipoBiometria.LC;
+                    _tipoBiometria = TipoBiometria.LC;
                     _modeloBiometrico = "LC";
                     break;
                 case 2:
                     _modeloBiometrico = "LM";
-                    _tipoBiometria = (int)TipoBiometria.LM;
+                    _tipoBiometria = TipoBiometria.LM;
                     break;
                 // Any other model is shown as no biometrics and the family becomes unknown.
                 default:
                     _modeloBiometrico = "Sem biometria";
-                    _tipoBiometria = (int)TipoBiometria.DESCONHECIDO;
+                    _tipoBiometria = TipoBiometria.DESCONHECIDO;
                     break;
 
             }
@@ -5737,7 +5735,7 @@ namespace Sdk_Inner_Rep
                 // passes false.
                 if (autenticacao)
                 {
-                    if (ascii == (int)42)
+                    if (ascii == 42)
                         retorno = true;
                     else
                         retorno = false;
@@ -5761,8 +5759,7 @@ namespace Sdk_Inner_Rep
             // Seconds become milliseconds, e.g. 30 becomes 30000; later RepBio objects use it, but
             // the cached _repBase keeps its earlier value.
             _tempoEsperaConexao = tempoEspera * 1000;
-            int retorno = (int)ResultadoComunicacao.SUCESSO;
-            return retorno;
+            return ResultadoComunicacao.SUCESSO;
         }
 
         /// <summary>
@@ -5775,7 +5772,7 @@ namespace Sdk_Inner_Rep
                 // An empty path also fails File.Exists and returns 1.
                 if (!File.Exists(caminhoArquivoTLM))
                 {
-                    return 1;
+                    return (int)ResultadoArquivoTLM.ARQUIVO_NAO_ENCONTRADO;
                 }
                 // An existing file always has a non-empty path, so this branch is taken after the
                 // existence check.
@@ -5792,16 +5789,15 @@ namespace Sdk_Inner_Rep
                 }
                 else
                 {
-                    // Return 2 is INFORMAR_ARQUIVO_CFG.
-                    return 2;
+                    return (int)ResultadoArquivoTLM.INFORMAR_ARQUIVO_CFG;
                 }
             }
             catch
             {
                 // Any exception while reading or converting becomes 3, ERRO_LER_ARQUIVO.
-                return 3;
+                return (int)ResultadoArquivoTLM.ERRO_LER_ARQUIVO;
             }
-            return 0;
+            return (int)ResultadoArquivoTLM.SUCESSO;
 
         }
         /// <summary>
