@@ -59,7 +59,7 @@ namespace Sdk_Inner_Rep
         private string _relogioNoRep = "";
         private string _cpfResponsavel;
         // Estatisticas (Resultado)
-        private int _resultadoComunicacao = (int)ResultadoComunicacao.REPOUSO;
+        private int _resultadoComunicacao = ResultadoComunicacao.REPOUSO;
         /// <summary>
         /// The result arrays start with zero rows, so the position readers return POSICAO_INVALIDA
         /// until a result has arrived.
@@ -580,7 +580,7 @@ namespace Sdk_Inner_Rep
         {
             // RegistrySingleton is shared by the whole process. These writes overwrite whatever
             // DefinirModeloRede set earlier on any instance.
-            RegistrySingleton.GetInstance().TIMEOUT_BASE = Convert.ToInt32(7500);
+            RegistrySingleton.GetInstance().TIMEOUT_BASE = 7500;
             RegistrySingleton.GetInstance().REDE_REMOTA = false;
             _ipAddress = "10.0.10.10";
             _port = 51000;
@@ -614,7 +614,7 @@ namespace Sdk_Inner_Rep
             _contRegsEventosSensiveis = 0;
 
             ConfigInicializa();
-            _resultadoComunicacao = (int)ResultadoComunicacao.REPOUSO;
+            _resultadoComunicacao = ResultadoComunicacao.REPOUSO;
         }
 
         private void ConfigInicializa()
@@ -629,23 +629,23 @@ namespace Sdk_Inner_Rep
             _entRelogio.FimHorVerao = new DateTime(2010, 1, 1, 0, 0, 0);
 
             //ajuste biometrico
-            _ajusteBiometrico.BioCaptura = (byte)1;
-            _ajusteBiometrico.BioFiltro = (byte)1;
-            _ajusteBiometrico.BioIdent = (byte)8;
-            _ajusteBiometrico.BioVerif = (byte)5;
-            _ajusteBiometrico.BioTimeOut = (byte)5;
-            _ajusteBiometrico.BioLFD = (byte)0;
+            _ajusteBiometrico.BioCaptura = 1;
+            _ajusteBiometrico.BioFiltro = 1;
+            _ajusteBiometrico.BioIdent = 8;
+            _ajusteBiometrico.BioVerif = 5;
+            _ajusteBiometrico.BioTimeOut = 5;
+            _ajusteBiometrico.BioLFD = 0;
 
             //CartaoEspecial
-            _CartaoEspecial.tab1TipoCartao = (byte)255;
-            _CartaoEspecial.tab1QtdDigitos = (byte)0;
+            _CartaoEspecial.tab1TipoCartao = 255;
+            _CartaoEspecial.tab1QtdDigitos = 0;
             // Each table is 16 two-digit groups, 47 characters, the same layout as a card format.
             _CartaoEspecial.tab1DigitosLidos = "00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00";
-            _CartaoEspecial.tab2TipoCartao = (byte)255;
-            _CartaoEspecial.tab2QtdDigitos = (byte)0;
+            _CartaoEspecial.tab2TipoCartao = 255;
+            _CartaoEspecial.tab2QtdDigitos = 0;
             _CartaoEspecial.tab2DigitosLidos = "00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00";
-            _CartaoEspecial.tab3TipoCartao = (byte)255;
-            _CartaoEspecial.tab3QtdDigitos = (byte)0;
+            _CartaoEspecial.tab3TipoCartao = 255;
+            _CartaoEspecial.tab3QtdDigitos = 0;
             _CartaoEspecial.tab3DigitosLidos = "00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00";
 
             //dic envio formato de cartão barras
@@ -1153,13 +1153,9 @@ namespace Sdk_Inner_Rep
 
         public int DefinirSenhas(string senhaComunic, string senhaPendrive, string senhaBio)
         {
-            // These locals shadow the fields of the same names, which is why the stores below use
-            // this. The password the device calls pendrive is kept in _senhaRelogio.
-            string _senhaComunic = senhaComunic;
-            string _senhaBio = senhaBio;
-            string _senhaRelogio = senhaPendrive;
+            // The password the device calls pendrive is kept in _senhaRelogio.
 
-            int validaParam = ValidaParametrosInnerRepSenhas(ref _senhaComunic, ref _senhaRelogio, ref _senhaBio);
+            int validaParam = ValidaParametrosInnerRepSenhas(ref senhaComunic, ref senhaPendrive, ref senhaBio);
             if (validaParam == (int)ConfigInnerRep.SUCESSO)
             {
                 this._senhaComunic = senhaComunic.Trim();
@@ -1207,9 +1203,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int DefinirFormatoCartao(string formatoCartaoBarras, int numDigitosFixos, string formatoCartaoProx)
         {
-            string _formatoCartaoBarras = formatoCartaoBarras;
-            string _formatoCartaoProx = formatoCartaoProx;
-            int validaParam = ValidaParametrosInnerRepFormatoCartao(ref _formatoCartaoBarras, numDigitosFixos, ref _formatoCartaoProx);
+            int validaParam = ValidaParametrosInnerRepFormatoCartao(ref formatoCartaoBarras, numDigitosFixos, ref formatoCartaoProx);
             if (validaParam == (int)ConfigInnerRep.SUCESSO)
             {
                 this._entFormatoCartaoBarras.formatoCartao = formatoCartaoBarras.Trim();
@@ -1225,12 +1219,12 @@ namespace Sdk_Inner_Rep
                     // characters turns, for example, "01 02 … 16 01" into "01 02 … 16".
                     if (dicFormatoCartaoBarras[formatoCartaoBarras] == 3 || dicFormatoCartaoBarras[formatoCartaoBarras] == 4)
                         this._entFormatoCartaoBarras.formatoCartao = formatoCartaoBarras.Trim().Substring(0, TAMANHO_FORMATO_CARTAO);
-                    _entFormatoCartaoBarras.formatoCartaoID = (int)dicFormatoCartaoBarras[formatoCartaoBarras];
+                    _entFormatoCartaoBarras.formatoCartaoID = dicFormatoCartaoBarras[formatoCartaoBarras];
                 }
                 // When a format is not one of the keys, formatoCartaoID keeps the value it already
                 // had.
                 if (dicFormatoCartaoProx.ContainsKey(formatoCartaoProx))
-                    _entFormatoCartaoProx.formatoCartaoID = (int)dicFormatoCartaoProx[formatoCartaoProx];
+                    _entFormatoCartaoProx.formatoCartaoID = dicFormatoCartaoProx[formatoCartaoProx];
 
                 //tipo terminal
                 this._TipoTerminal = 13; //iinner
@@ -1389,21 +1383,21 @@ namespace Sdk_Inner_Rep
             try
             {
                 countTempo = 0;
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorRelogio.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -1423,10 +1417,10 @@ namespace Sdk_Inner_Rep
                 case EnumEstadoNotificacaoParaUsuario.ProcessandoRegistros:
                     break;
                 case EnumEstadoNotificacaoParaUsuario.Sucesso:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     break;
                 case EnumEstadoNotificacaoParaUsuario.Falha:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     break;
             }
         }
@@ -1444,18 +1438,18 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorHorarioVerao.IniciarProcesso();
                 // This loop has no time limit of its own. It ends when a handler sets SUCESSO or
                 // ERRO, or when IniciarProcesso throws.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             // The connection is closed after the wait, whatever its outcome.
@@ -1475,10 +1469,10 @@ namespace Sdk_Inner_Rep
                 case EnumEstadoResultadoFinalProcesso.Aguardando:
                     break;
                 case EnumEstadoResultadoFinalProcesso.Sucesso:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     break;
                 case EnumEstadoResultadoFinalProcesso.Falha:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _statusLeitura = StatusLeitura.FALHA_DE_CONEXAO;
                     break;
             }
@@ -1496,15 +1490,15 @@ namespace Sdk_Inner_Rep
           
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorSenhaRep.IniciarProcesso();
                 // No time limit here; only the handler or an exception ends the wait.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
           
             return _resultadoComunicacao;
         }
@@ -1521,14 +1515,14 @@ namespace Sdk_Inner_Rep
            
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorCartaoRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  {   _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {   _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -1545,16 +1539,16 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorEmpregadorRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  {   _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {   _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -1577,14 +1571,14 @@ namespace Sdk_Inner_Rep
           
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorCartaoRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  {    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {    _resultadoComunicacao = ResultadoComunicacao.ERRO; }
           
 
             var gerenciadorHorarioVerao = GerenciadorConfigHorarioVeraoREPRepPlus.getInstance(repBase, _entRelogio);
@@ -1592,16 +1586,16 @@ namespace Sdk_Inner_Rep
             gerenciadorHorarioVerao.ChamadaSDK = true;
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorHorarioVerao.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             var gerenciadorSenhaRep = GerenciadorConfigSenhasREPRepPlus.getInstance(repBase, true);
@@ -1610,14 +1604,14 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorSenhaRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
             
             return _resultadoComunicacao;
         }
@@ -1647,16 +1641,16 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorFuncionariosInclusao.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -1679,7 +1673,7 @@ namespace Sdk_Inner_Rep
                 _arrResultadoInclusao[count, 1] = item.Pis;
                 count++;
             }
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         public int EnviarListaCompletaFuncionarios()
@@ -1695,17 +1689,17 @@ namespace Sdk_Inner_Rep
            
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorFuncionarios.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             gerenciadorFuncionarios.EncerrarConexao();
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
             
             return _resultadoComunicacao;
@@ -1733,16 +1727,16 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorFuncionariosExclusao.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -1760,7 +1754,7 @@ namespace Sdk_Inner_Rep
                 _arrResultadoExclusao[count, 1] = item.Pis;
                 count++;
             }
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         public int EnviarConfiguracoesAvancadas()
@@ -1782,14 +1776,14 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorAvancadoRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  {  _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {  _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -1832,10 +1826,10 @@ namespace Sdk_Inner_Rep
 
                 _gerenciadorColetaSdk.SolicitaRegistroDoNsr(nsrSolicitado);
 
-                return 0;
+                return (int)InicioLeituraRegistroNsr.LEITURA_INICIADA;
                 
             }
-            catch { return 1;  }
+            catch { return (int)InicioLeituraRegistroNsr.ERRO_NO_INICIO_DA_LEITURA; }
         }
 
         private void gerenciadorColeta_OnNotificarColetaParaSdk(object sender, NotificarRegistroDoNsrSolicitadoEventArgs e)
@@ -2125,7 +2119,7 @@ namespace Sdk_Inner_Rep
 
         public int EnviarListaBioFuncionarios()
         {
-            return GerenciamentoBio(1);
+            return GerenciamentoBio((int)TipoProcessoBio.ENVIAR_USUARIO_BIO);
         }
 
         /// <summary>
@@ -2172,9 +2166,9 @@ namespace Sdk_Inner_Rep
              // model the device reports, and that choice selects the template manager below.
              // Whatever type the inclusion methods recorded is overwritten once the device
              // answers.
-             if (SolicitarInformacoesRep() != (int)ResultadoComunicacao.SUCESSO)
+             if (SolicitarInformacoesRep() != ResultadoComunicacao.SUCESSO)
             {
-                return (int)ResultadoComunicacao.ERRO;
+                return ResultadoComunicacao.ERRO;
             }
 
             if (_tipoBiometria == TipoBiometria.LM)
@@ -2192,19 +2186,19 @@ namespace Sdk_Inner_Rep
             try
             {
                 int tempoDecorrido = 0;
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 _gerenciadorTemplate.IniciarProcesso(_tipoProcessoTemplates);
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && tempoDecorrido < timerTelaTimeoutMilissegundos)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && tempoDecorrido < timerTelaTimeoutMilissegundos)
                 {
                     System.Threading.Thread.Sleep(5);
                     tempoDecorrido += 5;
                 }
                 if (tempoDecorrido >= timerTelaTimeoutMilissegundos)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  {   _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {   _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             // The connection is closed even after a timeout or an exception.
             _gerenciadorTemplate.EncerrarConexao();
@@ -2225,39 +2219,39 @@ namespace Sdk_Inner_Rep
                 {
                     _gerenciadorTemplate.CarregaListaSdkProcessada(ref _listaBio, _tipoProcessoTemplates);
 
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     _tipoProcessoTemplates = ProcessoTemplates.SemProcesso;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.NenhumRegistro)
                 {
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     _tipoProcessoTemplates = ProcessoTemplates.SemProcesso;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TemplateIncompativel)
                 {
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.TEMPLATE_INCOMPATIVEL;
+                    _resultadoComunicacao = ResultadoComunicacao.TEMPLATE_INCOMPATIVEL;
                     _tipoProcessoTemplates = ProcessoTemplates.SemProcesso;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Falha)
                 {
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.SemProcesso;
                 }
             }
-            catch { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
         }
 
         public int EnviarListaBioExclusao()
         {
-            return GerenciamentoBio(3);
+            return GerenciamentoBio((int)TipoProcessoBio.EXCLUIR_USUARIO_BIO);
         }
 
         public int SolicitarListaBioFuncionarios()
         {
-            return GerenciamentoBio(4);
+            return GerenciamentoBio((int)TipoProcessoBio.RECEBER_LISTA_USUARIOS_BIO);
         }
 
         /// <summary>
@@ -2266,10 +2260,10 @@ namespace Sdk_Inner_Rep
         public int SolicitarTemplatesListaBio()
         {
             int resultadoInfo = SolicitarInformacoesRep();
-            if (resultadoInfo == (int)ResultadoComunicacao.SUCESSO)
-                return GerenciamentoBio(2);
+            if (resultadoInfo == ResultadoComunicacao.SUCESSO)
+                return GerenciamentoBio((int)TipoProcessoBio.RECEBER_TEMPLATES_USUARIO_BIO);
 
-            return (int)ResultadoComunicacao.ERRO;
+            return ResultadoComunicacao.ERRO;
         }
 
         /// <summary>
@@ -2296,19 +2290,19 @@ namespace Sdk_Inner_Rep
                 gerenciadorStatusImpressora.OnNotificarStatusImpressora +=
                     gerenciadorStatusImpressoras_OnNotificarStatusImpressora;
                 gerenciadorStatusImpressora.ChamadaSDK = true;
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorStatusImpressora.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 20000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  {    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {    _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             gerenciadorStatusImpressora.EncerrarConexao();
 
@@ -2338,14 +2332,14 @@ namespace Sdk_Inner_Rep
             try
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Sucesso)
-                    _resultadoComunicacao = (int) ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Falha)
-                    _resultadoComunicacao = (int) ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
             catch
             {
-                _resultadoComunicacao = (int) ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -2389,8 +2383,7 @@ namespace Sdk_Inner_Rep
             _repClient = true;
             this._portaServidor = portaServidor;
             this._tempoespera = tempoEspera;
-            var resultado = (int) ConfigInnerRep.SUCESSO;
-            return resultado;
+            return (int) ConfigInnerRep.SUCESSO;
         }
 
         /// <summary>
@@ -2450,16 +2443,16 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorFuncionariosSolicitacao.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
             return _resultadoComunicacao;
         }
@@ -2471,10 +2464,10 @@ namespace Sdk_Inner_Rep
                 case EnumEstadoResultadoFinalProcesso.Aguardando:
                     break;
                 case EnumEstadoResultadoFinalProcesso.Sucesso:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     break;
                 case EnumEstadoResultadoFinalProcesso.Falha:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     break;
             }
         }
@@ -2507,7 +2500,7 @@ namespace Sdk_Inner_Rep
                 count++;
             }
 
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         /// <summary>
@@ -2593,16 +2586,16 @@ namespace Sdk_Inner_Rep
            
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorEmpregadorSolicitacao.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
             
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
             return _resultadoComunicacao;
         }
@@ -2622,7 +2615,7 @@ namespace Sdk_Inner_Rep
             _CEI = e.EntEmpregador.Cei;
             _local = e.EntEmpregador.Local;
 
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         void gerenciadorSolicitarEmpregador_OnNotificarParaUsuario(object sender, NotificarRecebimentoParaUsuarioEventArgs e)
@@ -2632,10 +2625,10 @@ namespace Sdk_Inner_Rep
                 case EnumEstadoResultadoFinalProcesso.Aguardando:
                     break;
                 case EnumEstadoResultadoFinalProcesso.Sucesso:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     break;
                 case EnumEstadoResultadoFinalProcesso.Falha:
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     break;
             }
         }
@@ -2684,23 +2677,23 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorConfigGeraisSolicitacao.IniciarProcesso();
                 countTempo = 0;
                 // 20000 ms in 5 ms steps, at most 4000 polls.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 20000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
           
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
             return _resultadoComunicacao;
         }
@@ -2751,7 +2744,7 @@ namespace Sdk_Inner_Rep
 
             _bioFFD = e.EntAjusteBio.FFD.ToString();
 
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         public string LerInicioHorarioVerao()
@@ -2837,19 +2830,19 @@ namespace Sdk_Inner_Rep
             try
             {
                 countTempo = 0;
-                _resultadoComunicacao = (int) ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorRelogio.IniciarProcesso();
-                while (_resultadoComunicacao == (int) ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int) ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  { _resultadoComunicacao = (int) ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -2864,7 +2857,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int GerarArquivoRB2(string numSerie, string caminho, int tipoArquivo)
         {
-            int resultado = (int)ArquivoRB2.ERRO_GERACAO;
+            int resultado = ArquivoRB2.ERRO_GERACAO;
             string nome = "";
             string sep = "";
             if (!numSerie.Equals(""))
@@ -2941,7 +2934,7 @@ namespace Sdk_Inner_Rep
             resultadoDados = criptoBI.GerarDados("", nome);
             
             if (resultadoDados)
-                resultado = (int)ArquivoRB2.SUCESSO;
+                resultado = ArquivoRB2.SUCESSO;
 
             return resultado;
         }
@@ -2953,7 +2946,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int ImportarArquivoRB2(string numSerie, string caminho, int tipoArquivo)
         {
-            int resultado = (int)ArquivoRB2.ERRO_GERACAO;
+            int resultado = ArquivoRB2.ERRO_GERACAO;
 
             bool resultadoDados = false;
 
@@ -3060,7 +3053,7 @@ namespace Sdk_Inner_Rep
                         break;
                 }
 
-                resultado = (int)ArquivoRB2.SUCESSO;
+                resultado = ArquivoRB2.SUCESSO;
             }
             return resultado;
         }
@@ -3125,25 +3118,25 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorChave.IniciarProcesso();
                 countTempo = 0;
                 // 20000 ms in 5 ms steps.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 20000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 20000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
-            if (_resultadoComunicacao != 0)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
             return _resultadoComunicacao;
         }
@@ -3156,7 +3149,7 @@ namespace Sdk_Inner_Rep
         void gerenciadorChavePublica_OnNotificarChavePublica(object sender, NotificarParaUsuarioEventArgs e)
         {
             _chavePublica = e.Msg; //METODO RETORNA PROPRIO 1024 NO CAMPO MSG SOLAMENTE PARA NAO CRIAR OUTRO CALLBACL OU CAMPO
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         #region HIDDENS
@@ -3183,21 +3176,21 @@ namespace Sdk_Inner_Rep
                 gerenciadorSolicitaRelogio.OnNotificarRelogio += gerenciadorSolicitaRelogio_OnNotificarRelogio;
                 gerenciadorSolicitaRelogio.ChamadaSDK = true;
                 
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorSolicitaRelogio.IniciarProcesso();
-                while (_resultadoComunicacao == (int) ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 30000)
                 {
-                    _resultadoComunicacao = (int) ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             gerenciadorSolicitaRelogio.EncerrarConexao();
@@ -3214,14 +3207,14 @@ namespace Sdk_Inner_Rep
             try
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Sucesso)
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Falha)
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -3710,19 +3703,19 @@ namespace Sdk_Inner_Rep
             try
             {
                 countTempo = 0;
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorAjusteBiometria.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  {  _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  {  _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -3848,19 +3841,19 @@ namespace Sdk_Inner_Rep
                 gerenciadorRepPlus.OnNotificarInfoRep += gerenciadorSolicitarInformacoes_OnNotificarInfoRep;
                 gerenciadorRepPlus.ChamadaSDK = true;
 
-                _resultadoComunicacao = (int) ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorRepPlus.IniciarProcesso();
-                while (_resultadoComunicacao == (int) ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 30000)
                 {
-                    _resultadoComunicacao = (int) ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             gerenciadorRepPlus.EncerrarConexao();
             return _resultadoComunicacao;
@@ -3906,7 +3899,7 @@ namespace Sdk_Inner_Rep
             }
             _serialRep = e.SerialRep;
 
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         void gerenciadorSolicitarInformacoes_OnNotificarParaUsuario(object sender, NotificarParaUsuarioEventArgs e)
@@ -3914,14 +3907,14 @@ namespace Sdk_Inner_Rep
             try
             {
                 if(e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Sucesso)
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.Falha)
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -3947,8 +3940,7 @@ namespace Sdk_Inner_Rep
         public int DefinirTempoEsperaConexao(int tempoEspera)
         {
             _tempoEsperaConexao = tempoEspera * 1000;
-            var resultado = (int) ConfigInnerRep.SUCESSO;
-            return resultado;
+            return (int) ConfigInnerRep.SUCESSO;
         }
 
         #region FORMATO CARTAO ESPECIAL
@@ -3996,15 +3988,15 @@ namespace Sdk_Inner_Rep
             
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorCartaoRep.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
-            { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -4015,8 +4007,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int DefinirBarrasEspecial1(string formatoCartao, int numDigitos, int tipoCartao)
         {
-            string _formatoCartaoBarras = formatoCartao;
-            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref _formatoCartaoBarras, numDigitos, tipoCartao);
+            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref formatoCartao, numDigitos, tipoCartao);
             if (validaParam == (int)ConfigInnerRep.SUCESSO)
             {
                this._CartaoEspecial.tab1DigitosLidos = formatoCartao.Trim();
@@ -4056,8 +4047,7 @@ namespace Sdk_Inner_Rep
 
         public int DefinirBarrasEspecial2(string formatoCartao, int numDigitos, int tipoCartao)
         {
-            string _formatoCartaoBarras = formatoCartao;
-            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref _formatoCartaoBarras, numDigitos, tipoCartao);
+            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref formatoCartao, numDigitos, tipoCartao);
             if (validaParam == (int)ConfigInnerRep.SUCESSO)
             {
                 this._CartaoEspecial.tab2DigitosLidos = formatoCartao.Trim();
@@ -4069,8 +4059,7 @@ namespace Sdk_Inner_Rep
 
         public int DefinirBarrasEspecial3(string formatoCartao, int numDigitos, int tipoCartao)
         {
-            string _formatoCartaoBarras = formatoCartao;
-            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref _formatoCartaoBarras, numDigitos, tipoCartao);
+            int validaParam = ValidaParametrosInnerRepCartaoEspecial(ref formatoCartao, numDigitos, tipoCartao);
             if (validaParam == (int)ConfigInnerRep.SUCESSO)
             {
                 this._CartaoEspecial.tab3DigitosLidos = formatoCartao.Trim();
@@ -4130,25 +4119,25 @@ namespace Sdk_Inner_Rep
 
             var repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic, _senhaBio, this._repClient, this._portaServidor, this._tempoespera, this._cpfResponsavel,
                                      this._hostDNS, this._DNS, this._nomeRep, this._HostHabilitado, this._host, _tipoConexao, _TipoTerminal, _tempoEsperaConexao);
-            var gerenciadorRelogio = new GerenciadorConfigFusoHorarioREPRepPlus(repBase, utc);
-            gerenciadorRelogio.OnNotificarParaUsuario += enviaRelogio_OnNotificarParaUsuario;
+            var gerenciadorFusoHorario = new GerenciadorConfigFusoHorarioREPRepPlus(repBase, utc);
+            gerenciadorFusoHorario.OnNotificarParaUsuario += enviaRelogio_OnNotificarParaUsuario;
             
             try
             {
                 countTempo = 0;
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
-                gerenciadorRelogio.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
+                gerenciadorFusoHorario.IniciarProcesso();
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch  { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch  { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
 
             return _resultadoComunicacao;
         }
@@ -4175,19 +4164,19 @@ namespace Sdk_Inner_Rep
                 gerenciadorSolicitaFuso.ChamadaSDK = true;
 
 
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorSolicitaFuso.IniciarProcesso();
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= 30000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
-            catch { _resultadoComunicacao = (int)ResultadoComunicacao.ERRO; }
+            catch { _resultadoComunicacao = ResultadoComunicacao.ERRO; }
             
             gerenciadorSolicitaFuso.EncerrarConexao();
             return _resultadoComunicacao;
