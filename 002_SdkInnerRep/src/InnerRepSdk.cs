@@ -755,7 +755,7 @@ namespace Sdk_Inner_Rep
         /// 3 is ResultadoComunicacao.REPOUSO. Each Envia/Solicita call sets it to AGUARDANDO and
         /// then polls it until an event handler replaces it.
         /// </summary>
-        private int _resultadoComunicacao = 3;
+        private int _resultadoComunicacao = ResultadoComunicacao.REPOUSO;
 
         /// <summary>
         /// Per-type record counts for the trailer. Only the constructor initializes them, so they
@@ -899,12 +899,12 @@ namespace Sdk_Inner_Rep
 
             // 0 is ModeloBio.A_DEFINIR. Users added before DefineModeloBio carry this value as
             // their TipoTemplate.
-            _modeloBio = 0;
+            _modeloBio = (int)ModeloBio.A_DEFINIR;
             _indiceResultadoBio = 0;
             // 3 is StatusImpressora.INDEFINIDO, the enum order being SEM_PAPEL 0, COM_PAPEL 1,
             // NAO_INSTALADA 2, INDEFINIDO 3.
-            _statusImpressora1 = 3;
-            _statusImpressora2 = 3;
+            _statusImpressora1 = (int)StatusImpressora.INDEFINIDO;
+            _statusImpressora2 = (int)StatusImpressora.INDEFINIDO;
 
             // Sentinels for the running minimum and maximum. The minimum starts at the highest
             // value and the maximum at the lowest, so the first record with a parseable date
@@ -929,7 +929,7 @@ namespace Sdk_Inner_Rep
             // its RepBio.
             ConfigInicializa();
             // Idle state. The wait loops only treat AGUARDANDO as "still running".
-            _resultadoComunicacao = (int)ResultadoComunicacao.REPOUSO;
+            _resultadoComunicacao = ResultadoComunicacao.REPOUSO;
         }
         #region Funções dentro do InnerRepSdkInicializa()
         /// <summary>
@@ -1088,7 +1088,7 @@ namespace Sdk_Inner_Rep
                 // and an empty CEI becomes twelve zeros.
                 _empregador.Cei = cei.Trim().PadLeft(12, '0');
 
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     // An accepted CNPJ always has 14 digits, and the CPF field is emptied so that
                     // only one identifier is set.
@@ -1127,52 +1127,52 @@ namespace Sdk_Inner_Rep
                 // Everything below runs inside try. A null argument or a character
                 // ValidaCaracteresInvalidos cannot convert ends up as ERRO_CONVERSAO instead of an
                 // exception.
-                string empregador = razaoSocial.Trim();
+                string stringTeste = razaoSocial.Trim();
 
                 // The name must be between 1 and 150 characters after trimming.
-                if ((empregador == string.Empty) || (empregador.Length > 150))
+                if ((stringTeste == string.Empty) || (stringTeste.Length > 150))
                 {
                     return (int)CadastroEmpregador.ERRO_RAZAO_SOCIAL;
                 }
-                else if(!ValidaCaracteresInvalidos(empregador,false))
+                else if(!ValidaCaracteresInvalidos(stringTeste,false))
                 {
                     return (int)CadastroEmpregador.ERRO_CARACTER_INVALIDO_RAZAO_SOCIAL;
                 }
 
                 // Padding happens before the length test, so only inputs longer than 12 characters
                 // fail on length. An empty or short CEI is accepted as zeros.
-                empregador = cei.Trim().PadLeft(12, '0');
-                validate = UInt64.TryParse(empregador, out temp);
+                stringTeste = cei.Trim().PadLeft(12, '0');
+                validate = UInt64.TryParse(stringTeste, out temp);
 
                 //Sugestão em RT no 11/01/2011: não testar validade no CEI, apenas tamanho, pois temos dados de empresas no Brasil que
                 //possuem CEI inválido em seu cadastro.
-                if ((empregador.Length > 12) || (!validate))
+                if ((stringTeste.Length > 12) || (!validate))
                 {
                     return (int)CadastroEmpregador.ERRO_CEI;
                 }
 
                 // Any tipoIdentificador other than 1 or 2 returns ERRO_TIPO_IDENTIFICADOR, after
                 // the name and CEI have already passed.
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     // The CNPJ is padded to 14 digits before the check-digit test, so a CNPJ given
                     // without leading zeros can still pass.
-                    empregador = cnpj_cpf.Trim().PadLeft(14, '0');
-                    validate = UInt64.TryParse(empregador, out temp);
+                    stringTeste = cnpj_cpf.Trim().PadLeft(14, '0');
+                    validate = UInt64.TryParse(stringTeste, out temp);
 
-                    if ((empregador.Length > 14) || (!validate) || !ValidaCNPJ(empregador))
+                    if ((stringTeste.Length > 14) || (!validate) || !ValidaCNPJ(stringTeste))
                     {
                         return (int)CadastroEmpregador.ERRO_CNPJ_CPF;
                     }
                 }
-                else if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CPF)
+                else if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CPF)
                 {
                     // The CPF is not padded here. ValidaCPF needs exactly 11 characters, so a CPF
                     // missing its leading zeros fails.
-                    empregador = cnpj_cpf.Trim();
-                    validate = UInt64.TryParse(empregador, out temp);
+                    stringTeste = cnpj_cpf.Trim();
+                    validate = UInt64.TryParse(stringTeste, out temp);
 
-                    if ((empregador.Length > 14) || (!validate) || !ValidaCPF(empregador))
+                    if ((stringTeste.Length > 14) || (!validate) || !ValidaCPF(stringTeste))
                     {
                         return (int)CadastroEmpregador.ERRO_CNPJ_CPF;
                     }
@@ -1767,7 +1767,7 @@ namespace Sdk_Inner_Rep
         /// <param name="intervaloConexao">Informa o tempo em segundos que o InnerRep irá aguardar para cada tentativa de iniciar comunicação.</param>
         /// <param name="tempoEspera">Informa o tempo em segundos que o InnerRep irá aguardar até que seja aberto uma conexão com o servidor.</param>
         /// <returns>Retorna um Enum <see cref="ParametrosComunicacao"/> com o resultado da execução da instrução.</returns>
-        private int ValidaParametrosInnerRepClient(ref bool _repClient, ref bool _portaVariavel, ref string _ipServidor, ref int _portaServidor, ref string _mask, ref string _gateway, ref int _intervaloConexao, ref int _tempoespera)
+        private int ValidaParametrosInnerRepClient(ref bool repClient, ref bool portaVariavel, ref string ipServidor, ref int portaServidor, ref string mask, ref string gateway, ref int intervaloConexao, ref int tempoespera)
         {
             try
             {
@@ -1775,30 +1775,30 @@ namespace Sdk_Inner_Rep
                 bool validate = false;
 
 
-                validate = IPAddress.TryParse(_ipServidor.Trim(), out tempIpAdress);
+                validate = IPAddress.TryParse(ipServidor.Trim(), out tempIpAdress);
                 if (!validate)
                 {
                     return (int)ParametrosComunicacao.ERRO_IP;
                 }
 
-                validate = IPAddress.TryParse(_mask.Trim(), out tempIpAdress);
+                validate = IPAddress.TryParse(mask.Trim(), out tempIpAdress);
                 if (!validate)
                 {
                     return (int)ParametrosComunicacao.ERRO_MASCARA_REDE;
                 }
 
-                validate = IPAddress.TryParse(_gateway.Trim(), out tempIpAdress);
+                validate = IPAddress.TryParse(gateway.Trim(), out tempIpAdress);
                 if (!validate)
                 {
                     return (int)ParametrosComunicacao.ERRO_GATEWAY;
                 }
 
-                if (_tempoespera < _intervaloConexao)
+                if (tempoespera < intervaloConexao)
                 {
                     return (int)ParametrosComunicacao.SUCESSO;
                 }
 
-                if ((_tempoespera / 3) < _intervaloConexao)
+                if ((tempoespera / 3) < intervaloConexao)
                 { 
                     return (int)ParametrosComunicacao.SUCESSO; 
                 }
@@ -1807,7 +1807,7 @@ namespace Sdk_Inner_Rep
             }
             catch
             {
-                return 6;
+                return (int)ConfigInnerRep.ERRO_CONVERSAO;
             }
         }
        
@@ -1825,9 +1825,7 @@ namespace Sdk_Inner_Rep
             _portaServidor = portaServidor;
             _tempoespera = tempoEspera;
 
-            int retorno = (int)ParametrosComunicacao.SUCESSO;
-
-            return retorno;
+            return (int)ParametrosComunicacao.SUCESSO;
         }
 
         #endregion
@@ -1843,9 +1841,8 @@ namespace Sdk_Inner_Rep
         {
             // Only 1 and 2 are accepted. A_DEFINIR (0) and any other value leave _modeloBio
             // unchanged.
-            int retorno = modeloBioDefinido;
 
-            switch (retorno)
+            switch (modeloBioDefinido)
             {
                 case (int)ModeloBio.MODELO_BIO_100_USUARIOS:
                     _modeloBio = (int)ModeloBio.MODELO_BIO_100_USUARIOS;
@@ -2158,10 +2155,10 @@ namespace Sdk_Inner_Rep
 
                 // Set before IniciarProcesso so that a notification raised during start-up is not
                 // overwritten afterwards.
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
@@ -2169,12 +2166,12 @@ namespace Sdk_Inner_Rep
 
                if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -2197,22 +2194,22 @@ namespace Sdk_Inner_Rep
             {
                 countTempo = 0;
 
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -2229,13 +2226,13 @@ namespace Sdk_Inner_Rep
             {
                 case EnumEstadoNotificacaoParaUsuario.ERRO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                        _resultadoComunicacao = ResultadoComunicacao.ERRO;
                         break;
                     }
 
                 case EnumEstadoNotificacaoParaUsuario.SUCESSO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                        _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                         break;
                     }
 
@@ -2265,19 +2262,19 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
                 // This loop has no time bound. It ends only when
                 // configGerais_OnNotificarParaUsuario reports SUCESSO or ERRO.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -2303,20 +2300,20 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
             
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
             {
                 return _resultadoComunicacao;
             }
@@ -2340,20 +2337,20 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
             {
                 return _resultadoComunicacao;
             }
@@ -2384,22 +2381,22 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorEmpregador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             // The first failure, whether ERRO or another code, stops the sequence. Later steps are
             // then not attempted.
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
             {
                 return _resultadoComunicacao;
             }
@@ -2411,22 +2408,22 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             // Reached only after the employer and employees were accepted. A failure here returns
             // before the general configuration is sent.
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
             {
                 return _resultadoComunicacao;
             }
@@ -2439,17 +2436,17 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorConfigGeraisREP.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -2465,13 +2462,13 @@ namespace Sdk_Inner_Rep
             {
                 case EnumEstadoResultadoFinalProcesso.SUCESSO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                        _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                         break;
                     }
 
                 case EnumEstadoResultadoFinalProcesso.ERRO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                        _resultadoComunicacao = ResultadoComunicacao.ERRO;
                         break;
                     }
             }
@@ -2496,17 +2493,17 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
@@ -2521,13 +2518,13 @@ namespace Sdk_Inner_Rep
             {
                 case EnumEstadoResultadoFinalProcesso.SUCESSO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                        _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                         break;
                     }
 
                 case EnumEstadoResultadoFinalProcesso.ERRO:
                     {
-                        _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                        _resultadoComunicacao = ResultadoComunicacao.ERRO;
                         break;
                     }
             }
@@ -2832,7 +2829,7 @@ namespace Sdk_Inner_Rep
             }
 
             // Setting SUCESSO here ends the wait loop in SolicitarDadosEmpregados.
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         /// <summary>
@@ -2849,7 +2846,7 @@ namespace Sdk_Inner_Rep
             _CEI = e.EntEmpregador.Cei;
 
             // Ends the wait loop in SolicitarDadosEmpregador.
-            _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+            _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
         }
 
         /// <summary>
@@ -3062,12 +3059,12 @@ namespace Sdk_Inner_Rep
                 int count = 0;
 
                 // Set before IniciarProcesso so that an early notification is not overwritten.
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 _gerenciadorTemplate.IniciarProcesso(_tipoProcessoTemplates);
 
                 // count advances by the 5 ms sleep, so it approximates elapsed time and stops at
                 // tempoDefinido.
-                for (; _resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && count < tempoDefinido; count += 5)
+                for (; _resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && count < tempoDefinido; count += 5)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
@@ -3075,14 +3072,14 @@ namespace Sdk_Inner_Rep
                 // Reaching the budget without a notification is reported as ERRO.
                 if (count >= tempoDefinido)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
 
 
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             // The connection is closed on every outcome, including timeout and exception.
@@ -3106,7 +3103,7 @@ namespace Sdk_Inner_Rep
                     // _listaBio is passed by ref, so the processed list replaces the SDK list that
                     // the Le* getters read.
                     _gerenciadorTemplate.CarregaListaSdkProcessada(ref _listaBio, _tipoProcessoTemplates);
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                     _tipoProcessoTemplates = ProcessoTemplates.PROCESSO_INATIVO;
 
                 }
@@ -3116,7 +3113,7 @@ namespace Sdk_Inner_Rep
                     // On TIMEOUT and on ERRO the list is emptied and ERRO returned. Positions set
                     // earlier with DefinePosicaoLeituraListaBio become invalid.
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.PROCESSO_INATIVO;
 
                 }
@@ -3124,14 +3121,14 @@ namespace Sdk_Inner_Rep
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.ERRO)
                 {
                     _listaBio.Clear();
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.PROCESSO_INATIVO;
                 }
 
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -3164,11 +3161,11 @@ namespace Sdk_Inner_Rep
                 gerenciador.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(this.gerenciadorStatusImpressoras_OnNotificarParaUsuario);
                 gerenciador.OnNotificarStatusImpressora += new EventHandler<NotificarStatusImpressoraEventArgs>(this.gerenciadorStatusImpressoras_OnNotificarStatusImpressora);
 
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
                 // Waits at most 10000 ms in 5 ms steps.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 10000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 10000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo = countTempo + 5;
@@ -3176,12 +3173,12 @@ namespace Sdk_Inner_Rep
 
                 if (countTempo >= 10000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             // The connection is closed on every outcome, including timeout and exception.
@@ -3198,17 +3195,17 @@ namespace Sdk_Inner_Rep
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.SUCESSO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                 }
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -3323,11 +3320,11 @@ namespace Sdk_Inner_Rep
                 _gerenciadorSolicitaRelogio.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(this.gerenciadorSolicitaRelogio_OnNotificarParaUsuario);
                 _gerenciadorSolicitaRelogio.OnNotificarRelogio += new EventHandler<NotificarRelogioEventArgs>(this.gerenciadorSolicitaRelogio_OnNotificarRelogio);
 
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 _gerenciadorSolicitaRelogio.IniciarProcesso();
 
                 // Waits at most 15000 ms in 5 ms steps.
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO && countTempo < 15000)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 15000)
                 {
                     System.Threading.Thread.Sleep(5);
                     countTempo = countTempo + 5;
@@ -3336,12 +3333,12 @@ namespace Sdk_Inner_Rep
 
                 if (countTempo >= 15000)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         
             // The connection is closed on every outcome, including timeout and exception.
@@ -3359,17 +3356,17 @@ namespace Sdk_Inner_Rep
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.SUCESSO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                 }
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.ERRO)
                 {
-                    _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -3443,9 +3440,7 @@ namespace Sdk_Inner_Rep
             // to every RepBio built afterwards.
             _tempoEsperaConexao = tempoEspera * 1000;
 
-            int retorno = (int)ParametrosComunicacao.SUCESSO;
-
-            return retorno;
+            return (int)ParametrosComunicacao.SUCESSO;
         }
         #endregion
 
@@ -3509,17 +3504,17 @@ namespace Sdk_Inner_Rep
 
             try
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
             catch
             {
-                _resultadoComunicacao = (int)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             return _resultadoComunicacao;
