@@ -2830,9 +2830,9 @@ namespace Sdk_Inner_Rep
                 return (int)ParametrosAjusteBiometrico.ERRO_CONVERSAO;
             }
         }
-        private int ValidaParametrosInnerRepClient(ref bool _repClient, ref bool _portaVariavel, ref string _ipServidor, 
-                                                    ref int _portaServidor, ref string _mask, ref string _gateway,
-                                                    ref int _intervaloConexao, ref int _tempoespera)
+        private int ValidaParametrosInnerRepClient(ref bool repClient, ref bool portaVariavel, ref string ipServidor, 
+                                                    ref int portaServidor, ref string mask, ref string gateway,
+                                                    ref int intervaloConexao, ref int tempoespera)
         {
             // Retorno código erro 1: falha no parâmetro do IP Servidor REP Client
             // Retorno código erro 4: falha no parâmetro da Máscara de Rede
@@ -2846,26 +2846,26 @@ namespace Sdk_Inner_Rep
                 bool isIP = false;
                 // Server IP, mask and gateway must each parse as an address, returning 1, 4 or 5
                 // for the first that does not.
-                isIP = IPAddress.TryParse(_ipServidor.Trim(), out address);
+                isIP = IPAddress.TryParse(ipServidor.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_IP;
 
                 // The mask is only checked to parse as an address; its bit pattern is not
                 // examined.
-                isIP = IPAddress.TryParse(_mask.Trim(), out address);
+                isIP = IPAddress.TryParse(mask.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_MASCARA_REDE;
 
-                isIP = IPAddress.TryParse(_gateway.Trim(), out address);
+                isIP = IPAddress.TryParse(gateway.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_GATEWAY;
 
-                if (_tempoespera < _intervaloConexao)
+                if (tempoespera < intervaloConexao)
                     return (int)ConfigInnerRep.SUCESSO;
-                else if ((_tempoespera / 3) < _intervaloConexao)
+                else if ((tempoespera / 3) < intervaloConexao)
                     return (int)ConfigInnerRep.SUCESSO;
 
                 return (int)ConfigInnerRep.SUCESSO;
@@ -2876,9 +2876,9 @@ namespace Sdk_Inner_Rep
                 return (int)ConfigInnerRep.ERRO_CONVERSAO;
             }
         }
-        private int ValidaParametrosInnerRepClientDNS(ref bool _repClient, ref bool _portaVariavel, ref string _ipServidor,
-                                                    ref int _portaServidor, ref string _mask, ref string _gateway,
-                                                    ref int _intervaloConexao, ref int _tempoespera, ref string _DNS, ref string _nomeRep)
+        private int ValidaParametrosInnerRepClientDNS(ref bool repClient, ref bool portaVariavel, ref string ipServidor,
+                                                    ref int portaServidor, ref string mask, ref string gateway,
+                                                    ref int intervaloConexao, ref int tempoespera, ref string dns, ref string nomeRep)
         {
             // Retorno código erro 1: falha no parâmetro do IP Servidor REP Client
             // Retorno código erro 4: falha no parâmetro da Máscara de Rede
@@ -2894,25 +2894,25 @@ namespace Sdk_Inner_Rep
                 IPAddress address;
                 bool isIP = false;
                 // Same address checks as the non-DNS validator.
-                isIP = IPAddress.TryParse(_ipServidor.Trim(), out address);
+                isIP = IPAddress.TryParse(ipServidor.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_IP;
 
-                isIP = IPAddress.TryParse(_mask.Trim(), out address);
+                isIP = IPAddress.TryParse(mask.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_MASCARA_REDE;
 
-                isIP = IPAddress.TryParse(_gateway.Trim(), out address);
+                isIP = IPAddress.TryParse(gateway.Trim(), out address);
 
                 if (!isIP)
                     return (int)ParametrosComunicacao.ERRO_GATEWAY;
 
                 // The DNS server is optional but must parse as an address when given.
-                if (_DNS != null && !_DNS.Trim().Equals(""))
+                if (dns != null && !dns.Trim().Equals(""))
                 {
-                    isIP = IPAddress.TryParse(_DNS.Trim(), out address);
+                    isIP = IPAddress.TryParse(dns.Trim(), out address);
 
                     if (!isIP)
                         return (int)ParametrosComunicacao.ERRO_DNS;
@@ -2920,14 +2920,14 @@ namespace Sdk_Inner_Rep
 
                 // The REP name is optional; when given it must use the accepted character set and
                 // must not be all digits.
-                if (_nomeRep != null && !_nomeRep.Trim().Equals(""))
+                if (nomeRep != null && !nomeRep.Trim().Equals(""))
                 {
-                    if (!ValidaCaracteresInvalidos(_nomeRep.Trim(), false))
+                    if (!ValidaCaracteresInvalidos(nomeRep.Trim(), false))
                         return (int)ParametrosComunicacao.ERRO_CARACTER_INVALIDO_NOME_REP;
 
                     // isInt32 stays true only while every character is a digit: 1234 returns error
                     // 10, while 12A4 is accepted.
-                    char[] caracteresNomeRep = _nomeRep.Trim().ToCharArray();
+                    char[] caracteresNomeRep = nomeRep.Trim().ToCharArray();
                     bool isInt32 = true;
                     int teste = 0;
                     foreach (char c in caracteresNomeRep)
@@ -2937,12 +2937,12 @@ namespace Sdk_Inner_Rep
                             isInt32 = Int32.TryParse(c.ToString(), out teste);
                         }
                     }
-                    if (isInt32 && !_nomeRep.Trim().Equals(""))
+                    if (isInt32 && !nomeRep.Trim().Equals(""))
                         return (int)ParametrosComunicacao.ERRO_NOME_REP_FORMADO_NUMEROS;
                 }
-                if (_tempoespera < _intervaloConexao)
+                if (tempoespera < intervaloConexao)
                     return (int)ConfigInnerRep.SUCESSO;
-                else if ((_tempoespera / 3) < _intervaloConexao)
+                else if ((tempoespera / 3) < intervaloConexao)
                     return (int)ConfigInnerRep.SUCESSO;
 
                 return (int)ConfigInnerRep.SUCESSO;

@@ -1739,32 +1739,31 @@ namespace Sdk_Inner_Rep
 
         }
 
-        private int ValidaParametrosInnerRepClient(ref bool _repClient, ref bool _portaVariavel,
-         ref string _ipServidor, ref int _portaServidor, ref string _mask, ref string _gateway, ref int _intervaloConexao, ref int _tempoespera)
+        private int ValidaParametrosInnerRepClient(ref bool repClient, ref bool portaVariavel,
+         ref string ipServidor, ref int portaServidor, ref string mask, ref string gateway, ref int intervaloConexao, ref int tempoespera)
         {
-            // The ref parameters shadow the fields of the same names, and only the parameters are
-            // read. Server IP, mask and gateway are checked in that order.
+            // Server IP, mask and gateway are checked in that order.
             try
             {
                 IPAddress res;
                 bool validaIP = false;
-                validaIP = IPAddress.TryParse(_ipServidor.Trim(), out res);
+                validaIP = IPAddress.TryParse(ipServidor.Trim(), out res);
                 if (!validaIP)
                     return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_IP);
 
-                validaIP = IPAddress.TryParse(_mask.Trim(), out res);
+                validaIP = IPAddress.TryParse(mask.Trim(), out res);
                 if (!validaIP)
                     return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_MASCARA_REDE);
 
-                validaIP = IPAddress.TryParse(_gateway.Trim(), out res);
+                validaIP = IPAddress.TryParse(gateway.Trim(), out res);
                 if (!validaIP)
                     return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_GATEWAY);
 
-                if (_tempoespera < _intervaloConexao)
+                if (tempoespera < intervaloConexao)
                     return (int)ParametrosComunicacao.SUCESSO;
                 else
                 {
-                    if (_tempoespera / 3 < _intervaloConexao)
+                    if (tempoespera / 3 < intervaloConexao)
                     {
                         return (int)ParametrosComunicacao.SUCESSO;
                     }
@@ -4641,37 +4640,37 @@ namespace Sdk_Inner_Rep
         /// DNS, when given, must parse as an IP address. The REP name, when given, must pass the
         /// character table and must not consist only of digits, so "1234" fails and "REP1" passes.
         /// </summary>
-        private int ValidaParametrosInnerRepClientDNS(ref bool _repClient, ref bool _portaVariavel,
-         ref string _ipServidor, ref int _portaServidor, ref string _mask, ref string _gateway,
-         ref int _intervaloConexao, ref int _tempoespera, ref string _DNS, ref string _nomeRep)
+        private int ValidaParametrosInnerRepClientDNS(ref bool repClient, ref bool portaVariavel,
+         ref string ipServidor, ref int portaServidor, ref string mask, ref string gateway,
+         ref int intervaloConexao, ref int tempoespera, ref string dns, ref string nomeRep)
         {
             try
             {
                 IPAddress res;
                 bool validaIP = false;
-                validaIP = IPAddress.TryParse(_ipServidor.Trim(), out res);
+                validaIP = IPAddress.TryParse(ipServidor.Trim(), out res);
 
                 if (!validaIP) return (int)ParametrosComunicacao.ERRO_IP;
 
-                validaIP = IPAddress.TryParse(_mask.Trim(), out res);
+                validaIP = IPAddress.TryParse(mask.Trim(), out res);
                 if (!validaIP) return (int)ParametrosComunicacao.ERRO_MASCARA_REDE;
 
-                validaIP = IPAddress.TryParse(_gateway.Trim(), out res);
+                validaIP = IPAddress.TryParse(gateway.Trim(), out res);
                 if (!validaIP) return (int)ParametrosComunicacao.ERRO_GATEWAY;
 
-                if (_DNS != null && !_DNS.Trim().Equals(""))
+                if (dns != null && !dns.Trim().Equals(""))
                 {
-                    validaIP = IPAddress.TryParse(_DNS.Trim(), out res);
+                    validaIP = IPAddress.TryParse(dns.Trim(), out res);
                     if (!validaIP)
                         return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_DNS);
                 }
 
-                if (_nomeRep != null && !_nomeRep.Trim().Equals(""))
+                if (nomeRep != null && !nomeRep.Trim().Equals(""))
                 {
-                    if (!ValidaCaracteresInvalidos(_nomeRep.Trim(), false))
+                    if (!ValidaCaracteresInvalidos(nomeRep.Trim(), false))
                         return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_CARACTER_INVALIDO_NOME_REP);
 
-                    char[] arrCharNomeRep = _nomeRep.Trim().ToCharArray();
+                    char[] arrCharNomeRep = nomeRep.Trim().ToCharArray();
                     bool validou = true;
                     int oRes;
 
@@ -4681,15 +4680,15 @@ namespace Sdk_Inner_Rep
                         if (validou)
                             validou = Int32.TryParse(letra.ToString(), out oRes);
                     }
-                    if (validou && !_nomeRep.Trim().Equals(""))
+                    if (validou && !nomeRep.Trim().Equals(""))
                         return ((int)InnerRepPlus_V6.ParametrosComunicacao.ERRO_NOME_REP_FORMADO_NUMEROS);
                 }
 
-                if (_tempoespera < _intervaloConexao)
+                if (tempoespera < intervaloConexao)
                     return (int)ParametrosComunicacao.SUCESSO;
                 else
                 {
-                    if (_tempoespera / 3 < _intervaloConexao)
+                    if (tempoespera / 3 < intervaloConexao)
                     {
                         return (int)ParametrosComunicacao.SUCESSO;
                     }
