@@ -814,7 +814,7 @@ namespace Sdk_Inner_Rep
         /// </summary>
         private void InnerRepPlusSDKInicializa()
         {
-            RegistrySingleton.GetInstance().TIMEOUT_BASE = Convert.ToInt32(7500.0);
+            RegistrySingleton.GetInstance().TIMEOUT_BASE = 7500;
             RegistrySingleton.GetInstance().REDE_REMOTA = false;
             _ipAddress = "10.0.10.10";
             _port = 51000;
