@@ -1,5 +1,5 @@
 // Stand-in for the outside BrimeNo framework: RB1, RB2 and RB3 file export and import.
-// Written from the calls of 002_SdkInnerRep; the real framework can't be had, and this file layout is the stand-in's own,
+// Written from the calls of Sdk_Inner_Rep; the real framework can't be had, and this file layout is the stand-in's own,
 // shaped by what the SDK reads back (InnerRepPlusSDK.RecuperarTipoArquivo): a 1024-byte head with the file type at
 // offset 6, the data, then 516 trailing bytes. The data is the exported entities as JSON, encrypted with AES-GCM under a
 // key derived from the serial number the file is made for, so a file opens only with that serial.

@@ -1,6 +1,6 @@
 // Stand-in for the clock (REP) device that the outside BrimeNo framework talks to: the answer to a request for one NSR,
 // with the record as an AFD text line. Not the real device; the layout is taken from what reads these lines back:
-// the collection handlers and header of 002_SdkInnerRep and the fixed-width reader of DALVENIA.BrimenoBridge.
+// the collection handlers and header of Sdk_Inner_Rep and the fixed-width reader of DALVENIA.BrimenoBridge.
 //   InnerRepSdk / InnerRepPlusSDK: NSR (9), type (1), date ddMMyyyy at 10, time HHmm at 18, the record's data from 22.
 //   InnerRepPlus_V5 / V6: NSR (9), type (1), date and time yyyy-MM-ddTHH:mm:ss with offset +-HHmm at 10 (24), the
 //   record's data from 34.

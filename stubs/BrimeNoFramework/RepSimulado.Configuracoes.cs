@@ -1,7 +1,7 @@
 // Stand-in for the clock (REP) device that the outside BrimeNo framework talks to: the settings the clock keeps from
 // the managers (clock passwords, card formats and special barcodes, daylight saving, network / REP-client settings,
 // TLM configuration, biometric adjustment, time zone) and what it tells of itself (firmware, biometric model,
-// status, public key, printer status). Not the real device; written from the calls and handlers of 002_SdkInnerRep.
+// status, public key, printer status). Not the real device; written from the calls and handlers of Sdk_Inner_Rep.
 
 using System;
 using System.Security.Cryptography;

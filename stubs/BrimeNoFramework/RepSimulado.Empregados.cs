@@ -1,6 +1,6 @@
 // Stand-in for the clock (REP) device that the outside BrimeNo framework talks to: the employer and employee list
 // the clock keeps, with the AFD records a clock writes when they change (type 2 employer, type 5 employee I/A/E).
-// Not the real device; written from the calls and handlers of 002_SdkInnerRep.
+// Not the real device; written from the calls and handlers of Sdk_Inner_Rep.
 
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the clock (REP) device that the outside BrimeNo framework talks to: the biometric templates it keeps.
-// Not the real device and not the real framework; written from the calls and handlers of 002_SdkInnerRep.
+// Not the real device and not the real framework; written from the calls and handlers of Sdk_Inner_Rep.
 
 using System.Collections.Generic;
 using BrimeNo.GerenciadorRep.Bi.Entidade;

@@ -1,6 +1,6 @@
 // Stand-in for the clock (REP) device that the outside BrimeNo framework talks to: one in-memory clock per
 // address:port for the life of the process. It keeps what the managers send it and its AFD records numbered by NSR.
-// Not the real device and not the real framework; written from the calls and handlers of 002_SdkInnerRep.
+// Not the real device and not the real framework; written from the calls and handlers of Sdk_Inner_Rep.
 
 using System;
 using System.Collections.Generic;

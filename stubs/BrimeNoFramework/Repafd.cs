@@ -1,5 +1,5 @@
 // Stand-in for the outside BrimeNo framework and for the clock (REP) it talks to: AFD record results and record types.
-// Written from the calls and handlers of 002_SdkInnerRep; the real framework can't be had.
+// Written from the calls and handlers of Sdk_Inner_Rep; the real framework can't be had.
 
 namespace BrimeNo.Framework.Comunicacao.REPAFD
 {

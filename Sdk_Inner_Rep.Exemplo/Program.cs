@@ -1,6 +1,6 @@
 // Console example of the InnerRepPlusSDK library against the clock stand-in (stubs/BrimeNoFramework) on 127.0.0.1:
 // connection setup, send the clock and read it back, an employee sent who then punches at the clock, and every
-// record collected by NSR with the header and trailer. Run: dotnet run --project 002_SdkInnerRep/example
+// record collected by NSR with the header and trailer. Run: dotnet run --project Sdk_Inner_Rep.Exemplo
 
 using System;
 using System.Threading;
